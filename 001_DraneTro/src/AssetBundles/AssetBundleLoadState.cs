@@ -1,0 +1,12 @@
+namespace AssetBundles
+{
+	/// <summary>
+	/// Declared in stage order; Downloading, as value zero, is the default.
+	/// </summary>
+	public enum AssetBundleLoadState
+	{
+		Downloading,
+		Creating,
+		Completed
+	}
+}

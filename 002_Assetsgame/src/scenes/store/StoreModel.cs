@@ -1,0 +1,27 @@
+#region
+
+using System.Linq;
+using Assets.game.logic.storeRepo;
+using Assets.game.views.store;
+using DraneTro.Arch.View;
+using DraneTro.Async;
+using DraneTro.Arch.View.Primitives;
+using DraneTro.Unity;
+
+#endregion
+
+namespace Assets.game.scenes.store
+{
+    public class StoreModel : IStoreModel
+    {
+        private readonly StoreRepo m_storeRepo = Locator.Resolve<StoreRepo>();
+        private IAtom<ICollectionViewModel> m_gridMem;
+
+        /// <summary>
+        /// The starter pack entry always comes first, followed by the repo items in order with
+        /// their index. Union removes duplicates by equality, and the grid is built once and cached
+        /// in the atom.
+        /// </summary>
+        public ICollectionViewModel grid { get { return Atom.Of( ref m_gridMem, () => new CollectionViewModel( ()=> new IHasKey[] {new StoreStarterpackModel("starterpack")}.Union(m_storeRepo.items.Select((item, index) => new StorePurchaseModel(item.key, item, index))).ToArray() ) ); } }
+    }
+}
