@@ -1,6 +1,5 @@
 using System;
 using DraneTro.Async;
-using DraneTro.Unity;
 using UnityEngine;
 
 namespace Assets.game.scenes.pvpGame

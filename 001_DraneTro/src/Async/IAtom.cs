@@ -1,0 +1,5 @@
+namespace DraneTro.Async {
+    public interface IAtom<T> {
+        T value { get; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace DraneTro.Logging {
+    public interface ILogFactory {
+        ILog GetLogger(string name);
+    }
+}

@@ -1,0 +1,5 @@
+namespace DraneTro.Unity {
+    public interface IScene {
+        void ApplySceneEvent(SceneEvent e);
+    }
+}
