@@ -52,6 +52,7 @@ namespace UnityEngine {
             return t;
         }
         public Transform FindChild(string path) => Find(path);
+        public void SetAsLastSibling() { if (m_parent is not null) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); } }
 
         internal void CopyFrom(Transform other) {
             m_position = other.m_position;

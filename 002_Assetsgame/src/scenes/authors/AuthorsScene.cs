@@ -1,6 +1,5 @@
 using Assets.game.views.authors;
 using DraneTro.Unity;
-using DraneTro.View;
 
 namespace Assets.game.scenes.authors
 {

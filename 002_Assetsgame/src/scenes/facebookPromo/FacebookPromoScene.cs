@@ -7,7 +7,6 @@ using Assets.game.views.facebookPromo;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Unity;
-using DraneTro.View;
 using DraneTro.Localization;
 
 namespace Assets.game.scenes.facebookPromo

@@ -1,7 +1,6 @@
 using System;
 using DraneTro.Arch.View;
 using DraneTro.Async;
-using DraneTro.LeakUtils;
 using DraneTro.Unity;
 using Assets.game.logic.ads;
 using Assets.game.logic.account;

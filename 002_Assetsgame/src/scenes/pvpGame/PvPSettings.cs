@@ -3,7 +3,6 @@ using _GetOverIt.Content._Programmers.Scripts;
 using _GetOverIt.Content._Programmers.Scripts.Character;
 using _GetOverIt.Content._Programmers.Scripts.Networking;
 using Assets.game.model.levels;
-using DraneTro.View;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;

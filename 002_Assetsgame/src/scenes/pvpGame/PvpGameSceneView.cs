@@ -10,7 +10,6 @@ using Assets.game.views.pvpGame;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DraneTro.Async;
 using DraneTro.Unity;
-using DraneTro.View;
 using DraneTro.Localization;
 using UnityEngine;
 

@@ -1,0 +1,4 @@
+namespace DraneTro.Arch.View {
+    public class BuildContext {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace DraneTro.Arch.View {
+    public interface ICollectionViewModel {
+        void Build(Transform container);
+    }
+}

@@ -1,0 +1,5 @@
+namespace DraneTro.Arch.View {
+    public interface IHasKey {
+        Key key { get; }
+    }
+}

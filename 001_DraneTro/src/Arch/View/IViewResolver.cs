@@ -1,0 +1,5 @@
+namespace DraneTro.Arch.View {
+    public interface IViewResolver {
+        string Resolve(IHasKey model);
+    }
+}

@@ -1,0 +1,9 @@
+using DraneTro.Async;
+using System;
+
+namespace DraneTro.Arch.View.Primitives {
+    public interface ITextButton {
+        IAtom<string> text { get; }
+        Action onClick { get; }
+    }
+}
