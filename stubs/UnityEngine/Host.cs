@@ -99,6 +99,7 @@ namespace UnityEngine {
             Resources.ClearCache();
             Physics.Reset();
             EventSystem.current = null;
+            UE.ASDK.Reset();
         }
     }
 

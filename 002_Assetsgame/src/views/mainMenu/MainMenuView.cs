@@ -3,7 +3,6 @@ using DraneTro;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.ViewTools;
-using PathologicalGames;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

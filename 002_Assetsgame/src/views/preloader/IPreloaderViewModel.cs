@@ -1,0 +1,9 @@
+using DraneTro.Async;
+
+namespace Assets.game.views.preloader
+{
+    public interface IPreloaderViewModel
+    {
+        IAtom<int> progress { get; }
+    }
+}

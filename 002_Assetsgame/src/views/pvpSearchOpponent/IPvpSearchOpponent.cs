@@ -1,0 +1,9 @@
+using System;
+
+namespace Assets.game.views.pvpSearchOpponent
+{
+    public interface IPvpSearchOpponent
+    {
+        Action onCancel { get; }
+    }
+}
