@@ -1,0 +1,41 @@
+using DraneTro.Localization;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.Framework {
+    public class TextTests : TestBase {
+        [Fact]
+        public void TextsComeFromTheLocaleTableWithPlaceholders() {
+            Assert.Equal("Level 3", Localization.Localize("GAMERESULT_LEVEL_NUM", "level", 3));
+            Assert.Equal("1h 5m", StaticImport.L("TIME_H_M", "hour", 1, "min", 5));
+            Assert.Equal("Coming soon", "PVP_MODE_LOCK_COMINGSOON".L());
+            Assert.Equal("NO_SUCH_KEY", Localization.Localize("NO_SUCH_KEY"));
+        }
+
+        [Fact]
+        public void TextMeshProFollowsLocaleChangesAndTextDoesNot() {
+            var go = new GameObject("label");
+            go.SetActive(false);
+            var text = go.AddComponent<LocalizeText>();
+            text.m_text = go.AddComponent<Text>();
+            text.m_key = "TIME_S";
+            text.m_args = new[] { "sec", "9" };
+            var tmp = go.AddComponent<LocalizeTextMeshPro>();
+            tmp.m_text = go.AddComponent<TextMeshProUGUI>();
+            tmp.m_key = "PRICE_FREE";
+            go.SetActive(true);
+            Assert.Equal("9s", text.m_text.text);
+            Assert.Equal("Free", tmp.m_text.text);
+            try {
+                Localization.locale = "xx";
+                Assert.Equal("PRICE_FREE", tmp.m_text.text);
+                Assert.Equal("9s", text.m_text.text);
+            } finally {
+                Localization.locale = "en";
+            }
+            Assert.Equal("Free", tmp.m_text.text);
+        }
+    }
+}
