@@ -1,4 +1,5 @@
 using DraneTro.Localization;
+using DraneTro.Quests;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,6 +37,15 @@ namespace Tests.Framework {
                 Localization.locale = "en";
             }
             Assert.Equal("Free", tmp.m_text.text);
+        }
+
+        [Fact]
+        public void QuestSettingsLoadWithTheirText() {
+            var quest = ScriptableObject.CreateInstance<QuestSettings>();
+            JsonUtility.FromJsonOverwrite("{\"m_id\":\"q1\",\"m_type\":\"Increase\",\"m_total\":{\"value\":5},\"m_localization\":{\"m_key\":\"PRICE_GOLD\",\"m_args\":[\"num\",\"5\"]}}", quest);
+            Assert.Equal(RequerementType.Increase, quest.requirementType);
+            Assert.Equal(5, quest.total.value);
+            Assert.Equal("5 gold", quest.localization.Localize());
         }
     }
 }

@@ -1,0 +1,8 @@
+using System;
+
+namespace DraneTro.Quests {
+    [Serializable]
+    public class QuestVariableSettings {
+        public int value;
+    }
+}

@@ -1,0 +1,6 @@
+namespace DraneTro.Quests {
+    public enum RequerementType {
+        Reach,
+        Increase
+    }
+}

@@ -1,0 +1,7 @@
+namespace DraneTro.Social {
+    public enum SocialErrorCode {
+        NotAuthenticated,
+        NetworkError,
+        NotFound
+    }
+}

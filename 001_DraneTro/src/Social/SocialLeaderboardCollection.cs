@@ -1,0 +1,6 @@
+namespace DraneTro.Social {
+    public enum SocialLeaderboardCollection {
+        Public,
+        Social
+    }
+}

@@ -1,0 +1,7 @@
+namespace DraneTro.Social {
+    public enum SocialLeaderboardTimeSpan {
+        Daily,
+        Weekly,
+        AllTime
+    }
+}
