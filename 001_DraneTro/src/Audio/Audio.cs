@@ -1,5 +1,3 @@
-using DraneTro.Async;
-using DraneTro.Tweens;
 using System;
 using System.Collections.Generic;
 using System.Linq;

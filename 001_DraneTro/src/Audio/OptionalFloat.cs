@@ -1,0 +1,11 @@
+using System;
+
+namespace DraneTro.Audio {
+    [Serializable]
+    public struct OptionalFloat {
+        public bool hasValue;
+        public float value;
+
+        public float valueOrDefault => hasValue ? value : 0f;
+    }
+}
