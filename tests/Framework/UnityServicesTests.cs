@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 namespace Tests.Framework {
-    public class WebTests : TestBase {
+    public class UnityServicesTests : TestBase {
         static Future<string> Wait(Future<string> future) {
             for(int i = 0; i < 500 && !future.isCompleted; i++) {
                 Thread.Sleep(10);
@@ -41,6 +41,14 @@ namespace Tests.Framework {
             listener.Stop();
             var failed = Wait(WebApi.GetString(url + "ok"));
             Assert.Equal(url + "ok", Assert.IsType<NetworkWebException>(failed.error).Url);
+        }
+
+        [Fact]
+        public void NativeDialogCompletesWithThePressedButton() {
+            var answer = NativeAlertDialog.Show("Quit", "Sure?", "Yes", "No");
+            Frames(1);
+            AndroidJavaObject.PressDialogButton("Negative");
+            Assert.Equal(NativeAlertDialogButton.Negative, answer.value);
         }
     }
 }

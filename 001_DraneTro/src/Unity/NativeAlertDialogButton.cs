@@ -1,0 +1,7 @@
+namespace DraneTro.Unity {
+    public enum NativeAlertDialogButton {
+        Positive,
+        Negative,
+        Neutral
+    }
+}
