@@ -35,6 +35,7 @@ namespace UnityEngine {
             Each("Update", true);
             foreach (var c in coroutines.ToArray()) if (c.Ready(false)) c.Run();
             Each("LateUpdate", true);
+            GUI.drawn.Clear();
             Each("OnGUI", true);
             foreach (var c in coroutines.ToArray()) if (c.Ready(true)) c.Run();
         }

@@ -1,9 +1,11 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using DraneTro.Async;
 using DraneTro.Unity;
+using DraneTro.Unity.Diagnostics;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +51,21 @@ namespace Tests.Framework {
             Frames(1);
             AndroidJavaObject.PressDialogButton("Negative");
             Assert.Equal(NativeAlertDialogButton.Negative, answer.value);
+        }
+
+        [Fact]
+        public void OverlaysShowTheTwentyNewestMessagesAndTheFrameRate() {
+            Console.Show();
+            FPSCounter.Show();
+            try {
+                for(int i = 0; i < 25; i++)
+                    Debug.Log("m" + i);
+                Frames(6);
+                Assert.Equal(Enumerable.Range(5, 20).Reverse().Select(i => "m" + i).Append("10 FPS (100ms)"), GUI.drawn);
+            } finally {
+                Console.Hide();
+                FPSCounter.Hide();
+            }
         }
     }
 }

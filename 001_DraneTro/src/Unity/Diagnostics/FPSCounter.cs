@@ -1,5 +1,4 @@
 using System;
-using DraneTro.Signals;
 using UnityEngine;
 
 namespace DraneTro.Unity.Diagnostics {
