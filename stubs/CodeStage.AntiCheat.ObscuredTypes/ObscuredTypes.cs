@@ -7,4 +7,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes {
         public static implicit operator int(ObscuredInt value) => value.m_value;
         public override string ToString() => m_value.ToString();
     }
+
+    public struct ObscuredBool {
+        readonly bool m_value;
+        ObscuredBool(bool value) { m_value = value; }
+        public static implicit operator ObscuredBool(bool value) => new ObscuredBool(value);
+        public static implicit operator bool(ObscuredBool value) => value.m_value;
+    }
 }

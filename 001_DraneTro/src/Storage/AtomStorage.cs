@@ -18,6 +18,13 @@ namespace DraneTro.Storage {
         public static IMutableAtom<DateTime> DateTimeValue(IStorage storage, string key) =>
             Stored(() => ParseDateTime(storage.GetString(key, "")), v => storage.SetString(key, Stringify(v)));
 
+        public static IMutableAtom<string> StringValue(IStorage storage, string key, string defaultValue = "") =>
+            Stored(() => storage.GetString(key, defaultValue), v => storage.SetString(key, v));
+
+        public static IMutableAtom<string[]> StringArrayValue(IStorage storage, string key, params string[] defaultValue) =>
+            Stored(() => storage.HasKey(key) ? storage.GetString(key, "").Split('|', StringSplitOptions.RemoveEmptyEntries) : defaultValue,
+                v => storage.SetString(key, string.Join("|", v)));
+
         public static string Stringify(DateTime[] values) => string.Join("|", values.Select(Stringify));
 
         public static DateTime[] ParseDateTimeArray(string text) => text.Split('|').Select(ParseDateTime).ToArray();

@@ -4,7 +4,6 @@ using System;
 using Assets.game.logic.quests;
 using Assets.game.model.quests;
 using Assets.game.model.shared.award;
-using Assets.game.model.shared.requirement;
 using DraneTro.Localization;
 using DraneTro.Unity;
 using UnityEngine;

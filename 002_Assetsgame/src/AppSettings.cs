@@ -1,0 +1,13 @@
+using Assets.game.model.shared.award;
+using UnityEngine;
+
+namespace Assets.game
+{
+	public class AppSettings : ScriptableObject
+	{
+		public MissionMapUnlockMode missionMapUnlockMode;
+		public float starterpackHours;
+		public float adsTimeBonusMinutes;
+		public AwardDef[] weekBonus;
+	}
+}

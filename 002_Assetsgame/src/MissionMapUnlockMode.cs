@@ -1,0 +1,8 @@
+namespace Assets.game
+{
+	public enum MissionMapUnlockMode
+	{
+		Auto,
+		Manual
+	}
+}

@@ -1,0 +1,7 @@
+using Assets.game.model.shared.award;
+
+namespace Assets.game.logic.dropSystem {
+	public interface IAwardBuilder {
+		AwardDef BuildAward(string dropName);
+	}
+}

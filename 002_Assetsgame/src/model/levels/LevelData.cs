@@ -1,0 +1,11 @@
+using System;
+
+namespace Assets.game.model.levels
+{
+	[Serializable]
+	public class LevelData
+	{
+		public int stars;
+		public int seconds;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Assets.game.model.shared.award
+{
+	public static class AwardTypeExtension
+	{
+		public static string GetAwardTypeKey(this AwardType type) => type.ToString().ToLowerInvariant();
+	}
+}

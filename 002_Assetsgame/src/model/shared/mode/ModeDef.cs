@@ -1,0 +1,9 @@
+using System;
+
+namespace Assets.game.model.shared.mode
+{
+	[Serializable]
+	public class ModeDef
+	{
+	}
+}

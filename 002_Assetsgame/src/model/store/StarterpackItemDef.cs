@@ -1,0 +1,12 @@
+using System;
+using Assets.game.model.shared.award;
+
+namespace Assets.game.model.store
+{
+	[Serializable]
+	public class StarterpackItemDef
+	{
+		public string key;
+		public AwardDef[] awards;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Assets.game.model.store
+{
+	public enum StoreActionType
+	{
+		DEV_Button
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Assets.game.model.store
+{
+	[Serializable]
+	public class StoreItemDef
+	{
+		public string key;
+		public int amount;
+	}
+}
