@@ -4,9 +4,6 @@ using DraneTro.Storage;
 using DraneTro.Unity;
 
 namespace Assets.game.logic.tutorial {
-	/// <summary>
-	/// Named one-time steps; a completed step stays completed.
-	/// </summary>
 	public class Tutorial {
 		readonly IStorage m_storage = Locator.Resolve<IStorage>();
 		readonly Dictionary<string, Step> m_steps = new Dictionary<string, Step>();
