@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.game;
 using Assets.game.views.footerPanel;
 using Assets.game.views.mainMenu;
 using Assets.game.views.preloader;
@@ -85,7 +86,7 @@ namespace Tests.Views {
 
         [Fact]
         public void PvpChooseModeShowsLockedAndUnlockedModesAndTheirActions() {
-            var view = UIViews.Resolve<PvpChooseModeView, PvpChooseMode>("prefabs/ui/PvpChooseMode", new PvpChooseMode {
+            var view = UIViews.Resolve<PvpChooseModeView, PvpChooseMode>(Defines.UI.PvpChooseMode, new PvpChooseMode {
                 userName = "Ann", rating = "1200", stats = "3/5", onEditProfile = () => taps.Add("edit"),
                 race = new PvpChooseModeItem(Key.Of("race")) { unlocked = true, onTap = () => taps.Add("race") },
                 deadRace = new PvpChooseModeItem(Key.Of("deadRace")) { lockText = "Level 5" },
@@ -125,7 +126,7 @@ namespace Tests.Views {
             Application.LogCallback onLog = (message, stack, type) => log.Add(message);
             Application.logMessageReceived += onLog;
             var locked = Atom.Value(true);
-            var view = UIViews.Resolve<MainMenuView, IMainMenuModel>("prefabs/ui/MainMenu",
+            var view = UIViews.Resolve<MainMenuView, IMainMenuModel>(Defines.UI.MainMenu,
                 new MainMenuModel(() => taps.Add("play"), () => taps.Add("pvp"), Atom.Value("Level 3"), locked, Atom.Value("12")));
             Application.logMessageReceived -= onLog;
             view.gameObject.SetActive(true);
@@ -148,7 +149,7 @@ namespace Tests.Views {
         [Fact]
         public void MainMenuLabelsAreChineseWhenTheSdkSaysSo() {
             ASDK.on.Add("isChinese");
-            var view = UIViews.Resolve<MainMenuView, IMainMenuModel>("prefabs/ui/MainMenu",
+            var view = UIViews.Resolve<MainMenuView, IMainMenuModel>(Defines.UI.MainMenu,
                 new MainMenuModel(null, null, Atom.Value(""), Atom.Value(false), Atom.Value("")));
             Assert.Equal("关卡 福利 免费", Text(view, "playButton/Image/WorldNum") + " " + Text(view, "FacebookButton/Text_Bonus") + " " + Text(view, "FacebookButton/Text_Free"));
         }
