@@ -1,0 +1,8 @@
+namespace DraneTro.Purchasing
+{
+	public enum ProductRestoreSource
+	{
+		Manual,
+		Auto
+	}
+}

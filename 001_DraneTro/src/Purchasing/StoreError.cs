@@ -1,0 +1,9 @@
+namespace DraneTro.Purchasing
+{
+	public enum StoreError
+	{
+		StoreNotInitialized,
+		InvalidReceipt,
+		PurchaseFailed
+	}
+}
