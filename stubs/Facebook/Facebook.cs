@@ -46,6 +46,12 @@ namespace Facebook.Unity {
 
         public static void LogOut() => AccessToken.CurrentAccessToken = null;
 
+        internal static void Reset() {
+            IsInitialized = false;
+            loginSucceeds = true;
+            LogOut();
+        }
+
         class LoginResult : ILoginResult {
             public string Error { get; set; }
             public AccessToken AccessToken { get; set; }

@@ -10,15 +10,21 @@ namespace UE {
         // Names answered true: removeGameContent and isIt keys, "noAd", "showMoreGames".
         public static readonly HashSet<string> on = new HashSet<string>();
         public static bool paid;
+        // What Pay reports when the buy is not paid, e.g. another product delivered late.
+        public static string answer;
         public static string price;
         public static string adResult = "success";
 
         internal static void Reset() {
             on.Clear();
             paid = false;
+            answer = null;
             price = null;
             adResult = "success";
+            instance.bannerShown = false;
         }
+
+        public bool bannerShown { get; private set; }
 
         public bool removeGameContent(string key) => on.Contains(key);
         public bool isIt(string key) => on.Contains(key);
@@ -28,7 +34,7 @@ namespace UE {
 
         public void Pay(string productAlias, Action<string> onResult) {
             Log("Pay", productAlias);
-            Host.Post(() => onResult(paid ? productAlias : null));
+            Host.Post(() => onResult(paid ? productAlias : answer));
         }
 
         public void showRewardVideo(string placement, Action<string> onResult) {
@@ -41,6 +47,9 @@ namespace UE {
             Application.Quit();
         }
 
+        public bool isBannerReady(string placement) => true;
+        public void showBanner(string placement) => bannerShown = true;
+        public void hideBanner() => bannerShown = false;
         public void showInsert(string placement) => Log("showInsert", placement);
         public void checkPay() => Log("checkPay", "");
         public void onEvent(string name) => Log("onEvent", name);
