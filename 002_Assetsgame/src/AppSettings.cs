@@ -8,6 +8,7 @@ namespace Assets.game
 		public MissionMapUnlockMode missionMapUnlockMode;
 		public float starterpackHours;
 		public float adsTimeBonusMinutes;
+		public AwardDef adsTimeBonusAward;
 		public AwardDef[] weekBonus;
 	}
 }

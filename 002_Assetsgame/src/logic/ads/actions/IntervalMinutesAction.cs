@@ -1,5 +1,4 @@
 using System;
-using Assets.game.logic.account;
 using Assets.game.model.ads;
 using DraneTro.Logging;
 using DraneTro.Storage;

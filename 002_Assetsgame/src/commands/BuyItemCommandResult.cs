@@ -1,0 +1,9 @@
+namespace Assets.game.commands
+{
+    public enum BuyItemCommandResult
+    {
+        None,
+        Partial,
+        Full
+    }
+}
