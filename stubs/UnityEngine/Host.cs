@@ -101,6 +101,7 @@ namespace UnityEngine {
             Physics.Reset();
             EventSystem.current = null;
             UE.ASDK.Reset();
+            Facebook.Unity.FB.Reset();
         }
     }
 
