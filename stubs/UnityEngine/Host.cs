@@ -21,6 +21,7 @@ namespace UnityEngine {
 
         public static void Step(float seconds = 1f / 60f) {
             Time.Advance(seconds);
+            Input.NextFrame();
             List<Action> posted;
             lock (s_posted) { posted = s_posted; s_posted = new List<Action>(); }
             foreach (var action in posted) Call(action);
@@ -94,6 +95,7 @@ namespace UnityEngine {
             lock (s_posted) s_posted.Clear();
             s_tasks.Clear();
             openedUrls.Clear();
+            Input.Reset();
             quitRequested = false;
             Time.Reset();
             SceneManager.Reset();

@@ -20,7 +20,7 @@ namespace Assets.game.scenes.alertBox
         {
             // Writes store the validated form of the text, and the first read without a set value
             // falls back to the current account name.
-            m_input = Atom.New((next) => next.hasValue ? m_account.ValidateUserName(next.value) : m_account.userName.value);
+            m_input = Atom.New<string>((next) => next.hasValue ? m_account.ValidateUserName(next.value) : m_account.userName.value);
             CreateView(Defines.UI.AlertInputBox, new AlertInputBoxModel
             {
                 title         = Atom.Func(() => L("USERNAME_POPUP_TITLE")),

@@ -1,5 +1,4 @@
 using Assets.game.views.authors;
-using DraneTro.Unity;
 
 namespace Assets.game.scenes.authors
 {

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using Assets.game.logic.facebook;
+using Assets.game.scenes;
+using Assets.game.views.preloader;
+using DraneTro.Arch.View;
+using DraneTro.Async;
+using DraneTro.Audio;
+using DraneTro.Logging;
+using DraneTro.Logging.Unity;
+using DraneTro.Localization;
+using DraneTro.resources;
+using DraneTro.Storage;
+using DraneTro.Unity;
+using UnityEngine;
+
+namespace Assets.game
+{
+    /// <summary>
+    /// Starts the game: logging, storage, English text and audio, then every service the code
+    /// resolves; the preloader shows the loading and then the choice between guest and sign-in.
+    /// Destroying it unregisters what it registered.
+    /// </summary>
+    public class Bootstrap : MonoBehaviour
+    {
+        private readonly List<Action> m_unregister = new List<Action>();
+        private readonly IMutableAtom<int> m_progress = Atom.Value(0);
+        private AppRouter m_router;
+        private PreloaderView m_preloader;
+
+        //--------------------------------------------------------------------------------------------------------------
+
+        private void Awake()
+        {
+            LogManager.factory = new UnityLoggerFactory();
+            Register<IStorage>(new PlayerPrefsStorage());
+            Localization.locale = "en";
+            Audio.Init(new[] { Resources.Load<AudioEvent>("audio/" + Defines.Audio.STORE_GRAB) });
+
+            LogicServices.Register();
+            m_unregister.Add(LogicServices.Unregister);
+            Register(new ResourcesService());
+            Register(new FacebookLogic());
+            Register<IAppRouter>(m_router = new AppRouter());
+            Register<IAppContext>(new scenes.AppContext());
+
+            m_preloader = UIViews.Resolve<PreloaderView, IPreloaderViewModel>("prefabs/ui/Preloader", new PreloaderViewModel { progress = m_progress });
+            m_preloader.ShowLoading();
+            m_preloader.Show();
+        }
+
+        private void Start()
+        {
+            m_progress.value = 100;
+            m_preloader.ShowAuth(OnAuth);
+        }
+
+        private void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape))
+                m_router.Back();
+        }
+
+        private void OnDestroy()
+        {
+            m_preloader.HideAndDrop();
+            for (var i = m_unregister.Count - 1; i >= 0; i--)
+                m_unregister[i]();
+        }
+
+        //--------------------------------------------------------------------------------------------------------------
+
+        /// <summary>
+        /// Signing in connects the social account; either choice ends the preloader.
+        /// </summary>
+        private void OnAuth(bool signIn)
+        {
+            if (signIn)
+                Locator.Resolve<FacebookLogic>().Connect();
+            m_preloader.HideAndDrop();
+        }
+
+        private void Register<T>(T service)
+        {
+            Locator.Register(service);
+            m_unregister.Add(Locator.Unregister<T>);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Assets.game.scenes
+{
+    /// <summary>
+    /// Close means the alert was dismissed with back or its close button.
+    /// </summary>
+    public enum AlertButton
+    {
+        Close,
+        Positive,
+        Negative
+    }
+}

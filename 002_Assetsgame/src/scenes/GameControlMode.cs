@@ -1,0 +1,8 @@
+namespace Assets.game.scenes
+{
+    public enum GameControlMode
+    {
+        Joystick,
+        Finger
+    }
+}

@@ -1,0 +1,23 @@
+using Assets.game.model.shared.award;
+using DraneTro.Async;
+
+namespace Assets.game.scenes
+{
+    /// <summary>
+    /// Opens the app's screens; a popup's future completes once the popup has closed.
+    /// </summary>
+    public interface IAppRouter
+    {
+        Future<AlertButton> Alert(string title, string message, bool cancellable, string positive, string negative);
+        Future NameInputAlert();
+        Future OpenGrab(string title, AwardDef award, bool overlay);
+        Future OpenWeekBonus();
+        Future OpenStarterpack();
+        Future OpenHome();
+        Future OpenSets();
+        Future OpenChooseGameControl();
+        Future OpenPvpChooseMode();
+        Future OpenNoEnergy();
+        bool RouteBack(SceneBase scene);
+    }
+}

@@ -1,0 +1,4 @@
+namespace Assets.game.scenes
+{
+    public delegate void ProgressHandler(float progress, string text);
+}

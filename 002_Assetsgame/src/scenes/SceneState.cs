@@ -1,0 +1,9 @@
+namespace Assets.game.scenes
+{
+    public enum SceneState
+    {
+        Inactive,
+        Active,
+        Running = Active
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.game.scenes
+{
+    public enum ScreenType
+    {
+        Store,
+        Sets,
+        Home,
+        Collection,
+        Roulette
+    }
+}

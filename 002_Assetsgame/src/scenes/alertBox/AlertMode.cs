@@ -1,0 +1,8 @@
+namespace Assets.game.scenes.alertBox
+{
+    public enum AlertMode
+    {
+        Default,
+        Ads
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.game.views.currencies
+{
+    public enum CurrencyPositionType
+    {
+        Legacy,
+        ScreenPoint
+    }
+}

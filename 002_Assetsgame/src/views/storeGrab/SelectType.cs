@@ -1,0 +1,9 @@
+namespace Assets.game.views.storeGrab
+{
+    public enum SelectType
+    {
+        Unselectable,
+        Selectable,
+        Selected
+    }
+}
