@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Assets.game.logic.adSkinnerBox;
+using Assets.game.logic.ads;
 using Assets.game.logic.facebook;
+using Assets.game.logic.rateUs;
+using Assets.game.model.ads;
 using Assets.game.scenes;
 using Assets.game.views.preloader;
 using DraneTro.Arch.View;
@@ -9,6 +13,8 @@ using DraneTro.Audio;
 using DraneTro.Logging;
 using DraneTro.Logging.Unity;
 using DraneTro.Localization;
+using DraneTro.Purchasing;
+using DraneTro.Purchasing.Unity;
 using DraneTro.resources;
 using DraneTro.Storage;
 using DraneTro.Unity;
@@ -19,12 +25,13 @@ namespace Assets.game
     /// <summary>
     /// Starts the game: logging, storage, English text and audio, then every service the code
     /// resolves; the preloader shows the loading and then the choice between guest and sign-in.
-    /// Destroying it unregisters what it registered.
+    /// It outlives scene loads; destroying it unregisters what it registered.
     /// </summary>
     public class Bootstrap : MonoBehaviour
     {
         private readonly List<Action> m_unregister = new List<Action>();
         private readonly IMutableAtom<int> m_progress = Atom.Value(0);
+        private readonly UnityStore m_store = new UnityStore();
         private AppRouter m_router;
         private PreloaderView m_preloader;
 
@@ -32,6 +39,7 @@ namespace Assets.game
 
         private void Awake()
         {
+            DontDestroyOnLoad(gameObject);
             LogManager.factory = new UnityLoggerFactory();
             Register<IStorage>(new PlayerPrefsStorage());
             Localization.locale = "en";
@@ -39,6 +47,10 @@ namespace Assets.game
 
             LogicServices.Register();
             m_unregister.Add(LogicServices.Unregister);
+            Register<IStore>(m_store);
+            Register(new Ads(Resources.Load<AdsDef>("data/ads")));
+            Register(new AdSkinnerBox());
+            Register(new RateUs());
             Register(new ResourcesService());
             Register(new FacebookLogic());
             Register<IAppRouter>(m_router = new AppRouter());
@@ -51,8 +63,11 @@ namespace Assets.game
 
         private void Start()
         {
-            m_progress.value = 100;
-            m_preloader.ShowAuth(OnAuth);
+            m_store.Initialize(Resources.Load<UnityStoreProductsSettings>("data/UnityStoreProducts")).WhenComplete(() =>
+            {
+                m_progress.value = 100;
+                m_preloader.ShowAuth(OnAuth);
+            });
         }
 
         private void Update()

@@ -1,4 +1,6 @@
+using Assets.game.commands;
 using Assets.game.views.currencies;
+using DraneTro.Async;
 using DraneTro.Logging;
 using UnityEngine;
 
@@ -11,6 +13,11 @@ namespace Assets.game.scenes
     internal class AppContext : IAppContext
     {
         private readonly ILog m_log = LogManager.GetLogger<AppContext>();
+
+        public Future<BuyItemCommandResult> ExecuteCommand(BuyItemCommand command)
+        {
+            return command.Execute();
+        }
 
         public void MainMenuScroll(int pageIndex)
         {

@@ -1,8 +1,12 @@
 using System;
+using System.Linq;
 using Assets.game.commands;
+using Assets.game.logic.starterpack;
 using Assets.game.logic.weekBonus;
 using Assets.game.model.shared.award;
+using Assets.game.model.shared.price;
 using Assets.game.scenes.alertBox;
+using Assets.game.scenes.helpers;
 using Assets.game.scenes.storeGrab;
 using DraneTro.Async;
 using DraneTro.Unity;
@@ -54,9 +58,22 @@ namespace Assets.game.scenes
             return new GrantAwardCommand(award).Execute().Then(() => OpenGrab(L("YOUR_AWARD"), award, true));
         }
 
+        /// <summary>
+        /// Lists the current pack's awards with its price on the buy button; one payment grants
+        /// every award.
+        /// </summary>
         public Future OpenStarterpack()
         {
-            throw new NotImplementedException();
+            var pack = Locator.Resolve<Starterpack>().currentItem;
+            var price = PriceDef.NewReal();
+            var priceText = new PriceHelper().GetLocalizedPrice(pack.key, price);
+            var awards = string.Join("\n", pack.awards.Select(o => L("AWARD_AMOUNT", "num", o.amount) + " " + (string.IsNullOrEmpty(o.awardKey) ? o.type.GetAwardTypeKey() : o.awardKey)));
+
+            return Alert(L("STARTERPACK_TITLE"), awards, true, priceText, null).Then(button => button != AlertButton.Positive
+                ? Future.Value()
+                : Locator.Resolve<IAppContext>().ExecuteCommand(new BuyItemCommand(pack.key, price, pack.awards[0])).Then(result => result == BuyItemCommandResult.Full
+                    ? Future.ForEach(pack.awards.Skip(1), o => new GrantAwardCommand(o).Execute())
+                    : Future.Value()));
         }
 
         public Future OpenHome()
