@@ -21,6 +21,7 @@ namespace UnityEngine {
 
         public static void Step(float seconds = 1f / 60f) {
             Time.Advance(seconds);
+            Input.NextFrame();
             List<Action> posted;
             lock (s_posted) { posted = s_posted; s_posted = new List<Action>(); }
             foreach (var action in posted) Call(action);
@@ -35,6 +36,7 @@ namespace UnityEngine {
             Each("Update", true);
             foreach (var c in coroutines.ToArray()) if (c.Ready(false)) c.Run();
             Each("LateUpdate", true);
+            GUI.drawn.Clear();
             Each("OnGUI", true);
             foreach (var c in coroutines.ToArray()) if (c.Ready(true)) c.Run();
         }
@@ -93,6 +95,7 @@ namespace UnityEngine {
             lock (s_posted) s_posted.Clear();
             s_tasks.Clear();
             openedUrls.Clear();
+            Input.Reset();
             quitRequested = false;
             Time.Reset();
             SceneManager.Reset();
@@ -100,6 +103,7 @@ namespace UnityEngine {
             Physics.Reset();
             EventSystem.current = null;
             UE.ASDK.Reset();
+            Facebook.Unity.FB.Reset();
         }
     }
 
