@@ -1,6 +1,5 @@
 using System;
 using Assets.game.views.collection;
-using DraneTro;
 using DraneTro.Arch.View;
 using DraneTro.ViewTools;
 using UnityEngine;

@@ -1,0 +1,6 @@
+namespace Assets.game.views.MainScrollView
+{
+    public interface IMainScrollModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using DraneTro.Arch.View;
+
+namespace Assets.game.views.chest
+{
+    public interface IChestModel
+    {
+        ICollectionViewModel items { get; }
+        Action onGrab { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.game.views.collection
+{
+    public interface ICollectionBonusViewModel
+    {
+        Sprite icon { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.game.views.collection
+{
+    public interface ICollectionCurrencyViewModel
+    {
+        string amount { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.game.views.store.items
+{
+    public interface IStoreNoAdsModel
+    {
+        bool visible { get; }
+    }
+}
