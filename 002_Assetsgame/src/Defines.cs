@@ -17,11 +17,15 @@ namespace Assets.game
 			public const string GamePause = "prefabs/game/GamePause";
 			public const string GameLose = "prefabs/game/GameLose";
 			public const string Chest = "prefabs/chest/Chest";
-			public const string MainMenu = "prefabs/mainMenu/MainMenu";
+			public const string MainMenu = "prefabs/ui/MainMenu";
 			public const string MainScrollView = "prefabs/mainScrollView/MainScrollView";
 			public const string PvpChooseMode = "prefabs/pvpChooseMode/PvpChooseMode";
 			public const string PvpGame = "prefabs/pvpGame/PvpGame";
 			public const string Store = "prefabs/store/Store";
+			public const string Sets = "prefabs/collection/Sets";
+			public const string Roulette = "prefabs/roulette/Roulette";
+			public const string Header = "prefabs/ui/Header";
+			public const string FooterPanel = "prefabs/ui/FooterPanel";
 			public const string StoreGrab = "prefabs/storeGrab/StoreGrab";
 			public const string StoreGrabEpic = "prefabs/storeGrab/StoreGrabEpic";
 			public const string QuestGrab = "prefabs/storeGrab/QuestGrab";
@@ -36,6 +40,7 @@ namespace Assets.game
 		{
 			public const string WoodenChest = "wooden_chest";
 			public const string GoldenChest = "golden_chest";
+			public const string Roulette = "roulette";
 		}
 
 		public static class Tutorial

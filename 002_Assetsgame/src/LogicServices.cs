@@ -9,6 +9,7 @@ using Assets.game.logic.energy;
 using Assets.game.logic.itemRepo;
 using Assets.game.logic.levelsRepo;
 using Assets.game.logic.quests;
+using Assets.game.logic.sets;
 using Assets.game.logic.starterpack;
 using Assets.game.logic.stats;
 using Assets.game.logic.storeRepo;
@@ -40,6 +41,7 @@ namespace Assets.game
 			Add<IAccount>(new Account());
 			Add<IAnalytics>(new Analytics());
 			Add(Resources.Load<Quests>("data/quests"));
+			Add(Resources.Load<Sets>("data/sets"));
 			Add(new Stats());
 			Add(new TutorialChapterLogic());
 			Add(new Tutorial());

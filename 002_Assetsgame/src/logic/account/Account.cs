@@ -94,6 +94,7 @@ namespace Assets.game.logic.account {
 
 		public void AddLevel(string levelKey) => Add(m_levels, levelKey);
 		public void AddChapter(string chapterKey) => Add(m_chapters, chapterKey);
+		public void AddGrabbedSet(string setKey) => Add(m_grabbedSets, setKey);
 
 		public LevelData GetDataForLevel(string levelKey) => JsonUtility.FromJson<LevelData>(LevelRecord(levelKey).value);
 

@@ -39,6 +39,7 @@ namespace Assets.game.logic.account {
 		void ActivateBox(string key);
 		void AddLevel(string levelKey);
 		void AddChapter(string chapterKey);
+		void AddGrabbedSet(string setKey);
 		LevelData GetDataForLevel(string levelKey);
 		void SaveDataForLevel(string levelKey, LevelData data);
 		void AddPvPVisit(int visits);

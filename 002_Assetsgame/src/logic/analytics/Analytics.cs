@@ -7,7 +7,7 @@ namespace Assets.game.logic.analytics {
 	/// Writes each event to the game's log; a first interaction is written once per id for good.
 	/// </summary>
 	public class Analytics : IAnalytics {
-		private static readonly ILog m_log = LogManager.GetLogger(typeof(Analytics));
+		private readonly ILog m_log = LogManager.GetLogger(typeof(Analytics));
 
 		readonly IStorage m_storage = Locator.Resolve<IStorage>();
 
@@ -35,6 +35,6 @@ namespace Assets.game.logic.analytics {
 		public void PvpLevelCompleted(string levelName, int visits) => Track(nameof(PvpLevelCompleted), levelName, visits);
 		public void PurchaseTicket(string productKey) => Track(nameof(PurchaseTicket), productKey);
 
-		static void Track(string name, params object[] args) => m_log.Debug(name + " " + string.Join(" ", args));
+		void Track(string name, params object[] args) => m_log.Debug(name + " " + string.Join(" ", args));
 	}
 }
