@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using Assets._GetOverIt.Content._Programmers.Scripts.Character;
 using Assets.game;
 using TMPro;
 using UnityEngine;
@@ -10,7 +11,10 @@ using Object = UnityEngine.Object;
 
 // Starts the game's bootstrap and runs its frames; commands on standard input drive it.
 new GameObject("Bootstrap").AddComponent<Bootstrap>();
-SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene " + scene.name);
+SceneManager.sceneLoaded += (scene, mode) => {
+    Console.WriteLine("scene " + scene.name);
+    if (scene.name == "Scene-Menu_Lightmap") new GameObject("MenuControl").AddComponent<MenuControl>();
+};
 Host.Run(0.5f);
 Console.WriteLine("commands: screen | tap PATH | type PATH TEXT | wait SECONDS | quit");
 

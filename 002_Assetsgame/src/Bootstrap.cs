@@ -24,7 +24,8 @@ namespace Assets.game
 {
     /// <summary>
     /// Starts the game: logging, storage, English text and audio, then every service the code
-    /// resolves; the preloader shows the loading and then the choice between guest and sign-in.
+    /// resolves; the preloader shows the loading of the hub and then the choice between guest and
+    /// sign-in.
     /// It outlives scene loads; destroying it unregisters what it registered.
     /// </summary>
     public class Bootstrap : MonoBehaviour
@@ -63,11 +64,13 @@ namespace Assets.game
 
         private void Start()
         {
-            m_store.Initialize(Resources.Load<UnityStoreProductsSettings>("data/UnityStoreProducts")).WhenComplete(() =>
-            {
-                m_progress.value = 100;
-                m_preloader.ShowAuth(OnAuth);
-            });
+            m_store.Initialize(Resources.Load<UnityStoreProductsSettings>("data/UnityStoreProducts"))
+                .WhenComplete(() => m_router.OpenHub(ScreenType.Home, (progress, text) => m_progress.value = Mathf.RoundToInt(progress * 100))
+                    .WhenComplete(() =>
+                    {
+                        m_progress.value = 100;
+                        m_preloader.ShowAuth(OnAuth);
+                    }));
         }
 
         private void Update()

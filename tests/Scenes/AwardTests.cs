@@ -34,16 +34,17 @@ namespace Tests.Scenes {
 
         [Fact]
         public void WeekBonusIsClaimedOnce() {
-            Locator.Resolve<WeekBonus>().ActivateNextBonus();
-            var gold = account.gold;
+            var bonus = Locator.Resolve<WeekBonus>();
+            bonus.ActivateNextBonus();
+            var gold = account.gold + bonus.award.amount;
             var done = router.OpenWeekBonus();
-            Assert.Equal(gold + 50, account.gold);
+            Assert.Equal(gold, account.gold);
             Tap(View<StoreGrabView>().m_grabButton);
             Assert.True(done.isCompleted);
 
             router.OpenWeekBonus();
             Assert.Null(View<StoreGrabView>());
-            Assert.Equal(gold + 50, account.gold);
+            Assert.Equal(gold, account.gold);
         }
 
         [Fact]

@@ -1,9 +1,11 @@
+using Assets._GetOverIt.Content._Programmers.Scripts.Character;
 using Assets.game;
 using Assets.game.logic.account;
 using Assets.game.scenes;
 using Assets.game.views.preloader;
 using DraneTro.Unity;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Tests.Scenes {
     /// <summary>
@@ -22,8 +24,9 @@ namespace Tests.Scenes {
         protected static IAccount account => Locator.Resolve<IAccount>();
 
         internal static void Boot() {
+            SceneManager.sceneLoaded += (scene, mode) => new GameObject("MenuControl").AddComponent<MenuControl>();
             new GameObject("Bootstrap").AddComponent<Bootstrap>();
-            Frames(1);
+            Frames(4);
         }
 
         internal static T View<T>() where T : Object => Object.FindObjectOfType<T>();

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Assets.game.commands;
 using Assets.game.logic.starterpack;
 using Assets.game.logic.weekBonus;
+using Assets.game.model.levels;
 using Assets.game.model.shared.award;
 using Assets.game.model.shared.price;
 using Assets.game.scenes.alertBox;
+using Assets.game.scenes.facebookPromo;
+using Assets.game.scenes.mainScrollView;
 using Assets.game.scenes.helpers;
 using Assets.game.scenes.storeGrab;
 using DraneTro.Async;
@@ -20,6 +24,8 @@ namespace Assets.game.scenes
     internal class AppRouter : Router<SceneBase>, IAppRouter
     {
         private int m_sceneCount;
+        private MainScrollScene m_hub;
+        private List<Action> m_hubPopups;
 
         //--------------------------------------------------------------------------------------------------------------
 
@@ -78,12 +84,48 @@ namespace Assets.game.scenes
 
         public Future OpenHome()
         {
-            throw new NotSupportedException("issue 8: the hub");
+            return OpenHub(ScreenType.Home);
         }
 
         public Future OpenSets()
         {
-            throw new NotSupportedException("issue 8: the hub");
+            return OpenHub(ScreenType.Sets);
+        }
+
+        /// <summary>
+        /// A hub already open is brought back to the top and paged; otherwise a new hub replaces
+        /// every screen, loads its backdrop and then pages. Popups its pages open while it is
+        /// built open over it once it is in place.
+        /// </summary>
+        internal Future OpenHub(ScreenType screen, ProgressHandler progress = null)
+        {
+            if (m_hub != null)
+            {
+                while (activeScene != m_hub)
+                    RouteBack(activeScene);
+                m_hub.GoToScreen(screen);
+                return Future.Value();
+            }
+
+            MainScrollScene hub = null;
+            m_hubPopups = new List<Action>();
+            SetScene(() => hub = m_hub = new MainScrollScene());
+            var popups = m_hubPopups;
+            m_hubPopups = null;
+            popups.ForEach(o => o());
+            return hub.Load(progress ?? ((value, text) => { })).Then(() => hub.GoToScreen(screen));
+        }
+
+        public Future OpenFacebookPromo()
+        {
+            var completer = new Completer();
+            PushScene(() => new FacebookPromoScene(), true, completer.Complete);
+            return completer.future;
+        }
+
+        public Future OpenPlayground(SingleGameBundle bundle)
+        {
+            throw new NotSupportedException("issue 9: the level");
         }
 
         public Future OpenChooseGameControl()
@@ -116,7 +158,11 @@ namespace Assets.game.scenes
         {
             var completer = new Completer();
             TScene scene = null;
-            PushScene(() => scene = create(() => RouteBack(scene)), true, completer.Complete);
+            Action open = () => PushScene(() => scene = create(() => RouteBack(scene)), true, completer.Complete);
+            if (m_hubPopups != null)
+                m_hubPopups.Add(open);
+            else
+                open();
             return completer.future;
         }
 
@@ -128,6 +174,8 @@ namespace Assets.game.scenes
         protected override void OnDropped(SceneBase scene)
         {
             m_sceneCount--;
+            if (scene == m_hub)
+                m_hub = null;
         }
     }
 }

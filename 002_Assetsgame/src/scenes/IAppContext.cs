@@ -9,6 +9,7 @@ namespace Assets.game.scenes
     {
         Future<BuyItemCommandResult> ExecuteCommand(BuyItemCommand command);
         void MainMenuScroll(int pageIndex);
+        void ShowHeader(HeaderState state);
         void SimulateCurrency(string currency, int amount, Vector3 point, CurrencyPositionType positionType);
     }
 }

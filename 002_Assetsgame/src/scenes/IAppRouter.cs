@@ -1,3 +1,4 @@
+using Assets.game.model.levels;
 using Assets.game.model.shared.award;
 using DraneTro.Async;
 
@@ -15,6 +16,8 @@ namespace Assets.game.scenes
         Future OpenStarterpack();
         Future OpenHome();
         Future OpenSets();
+        Future OpenFacebookPromo();
+        Future OpenPlayground(SingleGameBundle bundle);
         Future OpenChooseGameControl();
         Future OpenPvpChooseMode();
         Future OpenNoEnergy();

@@ -30,6 +30,7 @@ namespace Assets.game.scenes
             {
                 case SceneEvent.Focus:
                     m_focused = true;
+                    ShowHeader();
                     OnFocus();
                     break;
                 case SceneEvent.Unfocus:
@@ -42,6 +43,7 @@ namespace Assets.game.scenes
                     break;
                 case SceneEvent.Resume:
                     m_paused = false;
+                    ShowHeader();
                     OnResume();
                     break;
                 case SceneEvent.Destroy:
@@ -53,6 +55,16 @@ namespace Assets.game.scenes
         internal void Back()
         {
             OnBack();
+        }
+
+        /// <summary>
+        /// Runs before the scene's own handlers, so a hub page that the hub enters from them
+        /// shows its header last.
+        /// </summary>
+        private void ShowHeader()
+        {
+            if (sceneState == SceneState.Active)
+                context.ShowHeader(header);
         }
 
         protected void SetHeader(HeaderState state)

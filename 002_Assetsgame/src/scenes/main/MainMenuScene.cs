@@ -4,16 +4,14 @@ using Assets._GetOverIt.Content._Programmers.Scripts.Utils;
 using Assets.game.logic.account;
 using Assets.game.logic.analytics;
 using Assets.game.logic.levelsRepo;
-using Assets.game.logic.routing;
 using Assets.game.logic.tutorialChapter;
 using Assets.game.logic.weekBonus;
 using Assets.game.model.levels;
-using Assets.game.scenes.storeShortcut;
-using Assets.game.views.alertBox;
 using Assets.game.views.mainMenu;
 using DraneTro.Async;
 using DraneTro.Unity;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Assets.game.scenes.main
 {
@@ -50,6 +48,7 @@ namespace Assets.game.scenes.main
             });
 
             CreateView(Defines.UI.MainMenu, CreateMainMenuModel(), parent);
+            view.transform.FindChild("FacebookButton").GetComponent<Button>().onClick.AddListener(() => router.OpenFacebookPromo());
 
             var future = Future.Value();
 
@@ -108,7 +107,7 @@ namespace Assets.game.scenes.main
             var playSinglePlayerAction = new Action(() =>
             {
                 m_analytics.FirstInteraction("play_single");
-                if (nextLevel != null)
+                if (nextLevel.value != null)
                 {
                     GEvents.MainMenu.ButtonPressed.DispatchImmediate("play_buttonsingle");
 

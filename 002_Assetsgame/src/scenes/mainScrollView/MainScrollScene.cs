@@ -8,7 +8,6 @@ using Assets.game.logic.analytics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
-using UnityEngine.UI.Extensions;
 
 namespace Assets.game.scenes.mainScrollView
 {

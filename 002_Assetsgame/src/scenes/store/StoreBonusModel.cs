@@ -4,7 +4,6 @@ using System;
 using Assets.game.logic.adsTimeBonus;
 using Assets.game.logic.analytics;
 using Assets.game.scenes.commands;
-using Assets.game.views.common;
 using Assets.game.views.store.items;
 using DraneTro.Arch.View;
 using DraneTro.Async;

@@ -1,11 +1,8 @@
 #region
 
 using Assets.game.logic.account;
-using Assets.game.model.store;
 using Assets.game.views.store.items;
 using DraneTro.Arch.View;
-using DraneTro.Async;
-using DraneTro.Localization;
 using DraneTro.Unity;
 
 #endregion

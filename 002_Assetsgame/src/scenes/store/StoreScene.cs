@@ -1,8 +1,6 @@
 #region
 
 using Assets.game.views.store;
-using DraneTro.Async;
-using DraneTro.Unity;
 using UnityEngine;
 
 #endregion
@@ -36,7 +34,7 @@ namespace Assets.game.scenes.store
                 }
             );
 
-            CreateView( Defines.UI.Store, new StoreModel(), null );
+            CreateView( Defines.UI.Store, new StoreModel(), parent );
         }
     }
 }
