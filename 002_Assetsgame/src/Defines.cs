@@ -17,7 +17,7 @@ namespace Assets.game
 			public const string GamePause = "prefabs/game/GamePause";
 			public const string GameLose = "prefabs/game/GameLose";
 			public const string Chest = "prefabs/chest/Chest";
-			public const string MainMenu = "prefabs/ui/MainMenu";
+			public const string MainMenu = "prefabs/mainMenu/MainMenu";
 			public const string MainScrollView = "prefabs/mainScrollView/MainScrollView";
 			public const string PvpChooseMode = "prefabs/pvpChooseMode/PvpChooseMode";
 			public const string PvpGame = "prefabs/pvpGame/PvpGame";
