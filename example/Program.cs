@@ -14,6 +14,7 @@ new GameObject("Bootstrap").AddComponent<Bootstrap>();
 SceneManager.sceneLoaded += (scene, mode) => {
     Console.WriteLine("scene " + scene.name);
     if (scene.name == "Scene-Menu_Lightmap") new GameObject("MenuControl").AddComponent<MenuControl>();
+    else new GameObject("GameControl").AddComponent<GameControl>();
 };
 Host.Run(0.5f);
 Console.WriteLine("commands: screen | tap PATH | type PATH TEXT | wait SECONDS | quit");

@@ -6,6 +6,14 @@ namespace UnityEngine.EventSystems {
         void OnPointerClick(PointerEventData eventData);
     }
 
+    public interface IDragHandler : IEventSystemHandler {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler : IEventSystemHandler {
+        void OnEndDrag(PointerEventData eventData);
+    }
+
     public class EventSystem : MonoBehaviour {
         public static EventSystem current { get; set; }
     }
@@ -16,5 +24,6 @@ namespace UnityEngine.EventSystems {
 
     public class PointerEventData : BaseEventData {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public Vector2 position { get; set; }
     }
 }

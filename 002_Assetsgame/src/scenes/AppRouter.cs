@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.game.commands;
+using Assets.game.logic.ads;
 using Assets.game.logic.starterpack;
 using Assets.game.logic.weekBonus;
 using Assets.game.model.levels;
@@ -9,11 +10,15 @@ using Assets.game.model.shared.award;
 using Assets.game.model.shared.price;
 using Assets.game.scenes.alertBox;
 using Assets.game.scenes.facebookPromo;
+using Assets.game.scenes.game;
 using Assets.game.scenes.mainScrollView;
 using Assets.game.scenes.helpers;
 using Assets.game.scenes.storeGrab;
+using Assets.game.views.game;
+using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Unity;
+using UnityEngine;
 using static DraneTro.Localization.StaticImport;
 
 namespace Assets.game.scenes
@@ -73,9 +78,8 @@ namespace Assets.game.scenes
             var pack = Locator.Resolve<Starterpack>().currentItem;
             var price = PriceDef.NewReal();
             var priceText = new PriceHelper().GetLocalizedPrice(pack.key, price);
-            var awards = string.Join("\n", pack.awards.Select(o => L("AWARD_AMOUNT", "num", o.amount) + " " + (string.IsNullOrEmpty(o.awardKey) ? o.type.GetAwardTypeKey() : o.awardKey)));
 
-            return Alert(L("STARTERPACK_TITLE"), awards, true, priceText, null).Then(button => button != AlertButton.Positive
+            return Alert(L("STARTERPACK_TITLE"), AwardsText(pack.awards), true, priceText, null).Then(button => button != AlertButton.Positive
                 ? Future.Value()
                 : Locator.Resolve<IAppContext>().ExecuteCommand(new BuyItemCommand(pack.key, price, pack.awards[0])).Then(result => result == BuyItemCommandResult.Full
                     ? Future.ForEach(pack.awards.Skip(1), o => new GrantAwardCommand(o).Execute())
@@ -123,14 +127,42 @@ namespace Assets.game.scenes
             return completer.future;
         }
 
-        public Future OpenPlayground(SingleGameBundle bundle)
-        {
-            throw new NotSupportedException("issue 9: the level");
-        }
-
+        /// <summary>
+        /// The chosen mode is saved under the key the level scenes read.
+        /// </summary>
         public Future OpenChooseGameControl()
         {
-            throw new NotSupportedException("issue 9: the level");
+            return Alert(L("GAME_CONTROL_TITLE"), L("GAME_CONTROL_MESSAGE"), false, L("GAME_CONTROL_JOYSTICK"), L("GAME_CONTROL_FINGER")).Then(button =>
+                PlayerPrefs.SetInt(GameScene.PREFS_CONTROL_MODE_KEY, (int)(button == AlertButton.Positive ? GameControlMode.Joystick : GameControlMode.Finger)));
+        }
+
+        /// <summary>
+        /// The door covers the screen while the level loads.
+        /// </summary>
+        public Future OpenPlayground(SingleGameBundle bundle)
+        {
+            var door = UIViews.Resolve<GameDoorView, GameDoorViewModel>("prefabs/game/GameDoor", new GameDoorViewModel());
+            door.Show();
+            SingleGameScene scene = null;
+            SetScene(() => scene = new SingleGameScene(bundle));
+            return scene.Load((progress, text) => { }).WhenComplete(() => door.HideAndDrop());
+        }
+
+        /// <summary>
+        /// Closing grants the run's awards and goes home; the double button, offered unless the
+        /// bundle forbids it, grants them once more after a rewarded ad.
+        /// </summary>
+        public Future OpenGameResult(GameResultBundle bundle)
+        {
+            var ads = Locator.Resolve<Ads>();
+            var message = L("GAMERESULT_STARS", "old", bundle.oldStars, "new", bundle.newStars) + "\n" + AwardsText(bundle.awards);
+            var canDouble = !bundle.forceNoGameDoubleAd && ads.IsGameDoubleRewardedReady;
+            Func<Future> grant = () => Future.ForEach(bundle.awards, o => new GrantAwardCommand(o).Execute());
+
+            return Alert(L("GAMERESULT_LEVEL_NUM", "level", bundle.levelNum), message, false, L("GAMERESULT_OK"), canDouble ? L("GAMERESULT_DOUBLE") : null)
+                .Then(button => (button == AlertButton.Negative ? ads.ShowGameDoubleRewarded().Then(grant) : Future.Value()).Catch<OperationCanceledException>(ex => { }))
+                .Then(grant)
+                .Then(() => OpenHome());
         }
 
         public Future OpenPvpChooseMode()
@@ -153,6 +185,11 @@ namespace Assets.game.scenes
         }
 
         //--------------------------------------------------------------------------------------------------------------
+
+        private static string AwardsText(IEnumerable<AwardDef> awards)
+        {
+            return string.Join("\n", awards.Select(o => L("AWARD_AMOUNT", "num", o.amount) + " " + (string.IsNullOrEmpty(o.awardKey) ? o.type.GetAwardTypeKey() : o.awardKey)));
+        }
 
         private Future Popup<TScene>(Func<Action, TScene> create) where TScene : SceneBase
         {

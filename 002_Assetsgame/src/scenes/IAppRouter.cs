@@ -19,6 +19,7 @@ namespace Assets.game.scenes
         Future OpenFacebookPromo();
         Future OpenPlayground(SingleGameBundle bundle);
         Future OpenChooseGameControl();
+        Future OpenGameResult(GameResultBundle bundle);
         Future OpenPvpChooseMode();
         Future OpenNoEnergy();
         bool RouteBack(SceneBase scene);

@@ -3,7 +3,6 @@ using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Unity;
 using Assets.game.logic.ads;
-using Assets.game.logic.account;
 using Assets.game.logic.dropSystem;
 using Assets.game.logic.rateUs;
 using Assets.game.logic.analytics;
@@ -280,7 +279,7 @@ namespace Assets.game.scenes.game
 					default               : m_backpack.value     = m_backpack.value.Union(new [] {award}).ToArray(); break;
 				}
 
-				m_chestView = UIViews.Resolve<ChestView, IChestModel>(Defines.UI.Chest, new ChestModel(new CollectionViewModel(()=> new []{CreateItem(award)}), CollectionItemViewResolver.Instance, ()=>
+				m_chestView = UIViews.Resolve<ChestView, IChestModel>(Defines.UI.Chest, new ChestModel(new CollectionViewModel(()=> new []{CreateItem(award)}, CollectionItemViewResolver.Instance), ()=>
 				{
 					if (m_chestView != null)
 					{
@@ -690,7 +689,7 @@ namespace Assets.game.scenes.game
                     default: m_backpack.value = m_backpack.value.Union(new[] { award }).ToArray(); break;
                 }
 
-                m_chestView = UIViews.Resolve<ChestView, IChestModel>(Defines.UI.Chest, new ChestModel(new CollectionViewModel(() => new[] { CreateItem(award) }), CollectionItemViewResolver.Instance, () =>
+                m_chestView = UIViews.Resolve<ChestView, IChestModel>(Defines.UI.Chest, new ChestModel(new CollectionViewModel(() => new[] { CreateItem(award) }, CollectionItemViewResolver.Instance), () =>
                 {
                     if (m_chestView != null)
                     {

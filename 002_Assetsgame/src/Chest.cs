@@ -1,0 +1,8 @@
+public static class Chest
+{
+	public enum Kind
+	{
+		Wooden,
+		Golden
+	}
+}

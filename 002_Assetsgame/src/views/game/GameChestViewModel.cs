@@ -1,0 +1,17 @@
+using System;
+using DraneTro.Async;
+
+namespace Assets.game.views.game
+{
+    public class GameChestViewModel : IGameChestViewModel
+    {
+        public IAtom<string> title { get; private set; }
+        public Action onUnlock { get; private set; }
+
+        public GameChestViewModel(IAtom<string> title, Action onUnlock)
+        {
+            this.title = title;
+            this.onUnlock = onUnlock;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.game.views.game
+{
+    public interface IGameChestView
+    {
+        void Show();
+        void Hide();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.game.views.game
+{
+    public interface IGameJoystickView
+    {
+        void SetVisible(bool visible);
+    }
+}
