@@ -58,9 +58,10 @@ namespace Tests.Framework {
             Console.Show();
             FPSCounter.Show();
             try {
+                Frames(5);
                 for(int i = 0; i < 25; i++)
                     Debug.Log("m" + i);
-                Frames(6);
+                Frames(1);
                 Assert.Equal(Enumerable.Range(5, 20).Reverse().Select(i => "m" + i).Append("10 FPS (100ms)"), GUI.drawn);
             } finally {
                 Console.Hide();
