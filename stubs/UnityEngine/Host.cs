@@ -100,6 +100,7 @@ namespace UnityEngine {
             Physics.Reset();
             EventSystem.current = null;
             UE.ASDK.Reset();
+            Photon.Pun.PhotonNetwork.Reset();
         }
     }
 

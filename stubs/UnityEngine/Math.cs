@@ -89,4 +89,9 @@ namespace UnityEngine {
         public static Color yellow => new Color(1f, 0.92f, 0.016f);
         public static Color clear => new Color(0f, 0f, 0f, 0f);
     }
+
+    public static class Random {
+        static readonly System.Random s_random = new();
+        public static float value => (float)s_random.NextDouble();
+    }
 }

@@ -1,10 +1,4 @@
 using System;
-using _GetOverIt.Content._Programmers.Scripts;
-using _GetOverIt.Content._Programmers.Scripts.Character;
-using _GetOverIt.Content._Programmers.Scripts.Networking;
-using Assets.game.model.levels;
-using Photon.Pun;
-using Photon.Realtime;
 using UnityEngine;
 
 namespace Assets.game.scenes.pvpGame

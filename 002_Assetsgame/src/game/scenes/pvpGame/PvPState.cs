@@ -1,0 +1,11 @@
+namespace game.scenes.pvpGame
+{
+    public enum PvPState
+    {
+        Initialize,
+        WaitForPlayers,
+        WaitForStart,
+        Playing,
+        Stop
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.game.model.levels
+{
+	[System.Serializable]
+	public class GameModeReward
+	{
+		public PvPReward[] Rewards;
+		public PvPReward DefaultReward;
+	}
+}

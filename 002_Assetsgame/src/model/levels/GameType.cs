@@ -1,0 +1,8 @@
+namespace Assets.game.model.levels
+{
+	public enum GameType
+	{
+		Race,
+		DeadRace
+	}
+}
