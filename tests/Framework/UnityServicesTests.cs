@@ -1,14 +1,16 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using DraneTro.Async;
 using DraneTro.Unity;
+using DraneTro.Unity.Diagnostics;
 using UnityEngine;
 using Xunit;
 
 namespace Tests.Framework {
-    public class WebTests : TestBase {
+    public class UnityServicesTests : TestBase {
         static Future<string> Wait(Future<string> future) {
             for(int i = 0; i < 500 && !future.isCompleted; i++) {
                 Thread.Sleep(10);
@@ -41,6 +43,29 @@ namespace Tests.Framework {
             listener.Stop();
             var failed = Wait(WebApi.GetString(url + "ok"));
             Assert.Equal(url + "ok", Assert.IsType<NetworkWebException>(failed.error).Url);
+        }
+
+        [Fact]
+        public void NativeDialogCompletesWithThePressedButton() {
+            var answer = NativeAlertDialog.Show("Quit", "Sure?", "Yes", "No");
+            Frames(1);
+            AndroidJavaObject.PressDialogButton("Negative");
+            Assert.Equal(NativeAlertDialogButton.Negative, answer.value);
+        }
+
+        [Fact]
+        public void OverlaysShowTheTwentyNewestMessagesAndTheFrameRate() {
+            Console.Show();
+            FPSCounter.Show();
+            try {
+                for(int i = 0; i < 25; i++)
+                    Debug.Log("m" + i);
+                Frames(6);
+                Assert.Equal(Enumerable.Range(5, 20).Reverse().Select(i => "m" + i).Append("10 FPS (100ms)"), GUI.drawn);
+            } finally {
+                Console.Hide();
+                FPSCounter.Hide();
+            }
         }
     }
 }
