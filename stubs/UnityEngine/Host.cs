@@ -102,6 +102,7 @@ namespace UnityEngine {
             EventSystem.current = null;
             UE.ASDK.Reset();
             Photon.Pun.PhotonNetwork.Reset();
+            Facebook.Unity.FB.Reset();
         }
     }
 
