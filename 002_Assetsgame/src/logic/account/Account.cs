@@ -71,6 +71,7 @@ namespace Assets.game.logic.account {
 		public void AddGold(int amount) => m_gold.value += amount;
 		public void AddTickets(int amount) => m_tickets.value += amount;
 		public void AddEnergy(int amount) => m_energy.value += amount;
+		public void AddRating(int amount) => m_rating.value += amount;
 
 		public void EnableAds() => m_adsDisabled.value = 0;
 		public void DisableAds() => m_adsDisabled.value = 1;

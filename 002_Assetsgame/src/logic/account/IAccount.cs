@@ -24,6 +24,7 @@ namespace Assets.game.logic.account {
 		void AddGold(int amount);
 		void AddTickets(int amount);
 		void AddEnergy(int amount);
+		void AddRating(int amount);
 		void EnableAds();
 		void DisableAds();
 		string ValidateUserName(string name);
