@@ -21,6 +21,7 @@ namespace Assets.game
 			public const string MainScrollView = "prefabs/mainScrollView/MainScrollView";
 			public const string PvpChooseMode = "prefabs/pvpChooseMode/PvpChooseMode";
 			public const string PvpGame = "prefabs/pvpGame/PvpGame";
+			public const string PvpSearchOpponent = "prefabs/pvpSearchOpponent/PvpSearchOpponent";
 			public const string Store = "prefabs/store/Store";
 			public const string StoreGrab = "prefabs/storeGrab/StoreGrab";
 			public const string StoreGrabEpic = "prefabs/storeGrab/StoreGrabEpic";

@@ -85,7 +85,7 @@ namespace Tests.Views {
 
         [Fact]
         public void PvpChooseModeShowsLockedAndUnlockedModesAndTheirActions() {
-            var view = UIViews.Resolve<PvpChooseModeView, PvpChooseMode>("prefabs/ui/PvpChooseMode", new PvpChooseMode {
+            var view = UIViews.Resolve<PvpChooseModeView, PvpChooseMode>("prefabs/pvpChooseMode/PvpChooseMode", new PvpChooseMode {
                 userName = "Ann", rating = "1200", stats = "3/5", onEditProfile = () => taps.Add("edit"),
                 race = new PvpChooseModeItem(Key.Of("race")) { unlocked = true, onTap = () => taps.Add("race") },
                 deadRace = new PvpChooseModeItem(Key.Of("deadRace")) { lockText = "Level 5" },
@@ -105,7 +105,7 @@ namespace Tests.Views {
 
         [Fact]
         public void SearchOpponentCountsSecondsAndRestartsWithANewModel() {
-            var view = UIViews.Resolve<PvpSearchOpponentView, IPvpSearchOpponent>("prefabs/ui/PvpSearchOpponent", new PvpSearchOpponent(null));
+            var view = UIViews.Resolve<PvpSearchOpponentView, IPvpSearchOpponent>("prefabs/pvpSearchOpponent/PvpSearchOpponent", new PvpSearchOpponent(null));
             view.Show();
             Frames(4, 0.25f);
             Assert.Equal("1", Text(view, "timerText"));
