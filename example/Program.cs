@@ -1,8 +1,10 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using _GetOverIt.Content._Programmers.Scripts.Character;
 using Assets._GetOverIt.Content._Programmers.Scripts.Character;
 using Assets.game;
+using GetOverIt.Trap;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,6 +17,12 @@ SceneManager.sceneLoaded += (scene, mode) => {
     Console.WriteLine("scene " + scene.name);
     if (scene.name == "Scene-Menu_Lightmap") new GameObject("MenuControl").AddComponent<MenuControl>();
     else new GameObject("GameControl").AddComponent<GameControl>();
+    if (scene.name.StartsWith("PvpLevel")) {
+        new GameObject("StartPoint").AddComponent<StartPoint>();
+        new GameObject("FinishPoint").AddComponent<FinishPoint>().transform.position = new Vector3(100, 0, 0);
+        new GameObject("Camera", typeof(Camera), typeof(CameraFollow));
+        new GameObject("Trap", typeof(Animator), typeof(TrapAnimated));
+    }
 };
 Host.Run(0.5f);
 Console.WriteLine("commands: screen | tap PATH | type PATH TEXT | wait SECONDS | quit");

@@ -88,8 +88,8 @@ namespace Photon.Pun {
             Host.Post(() => { if (session == s_session) action(); });
         }
 
-        public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group = 0, object[] data = null) =>
-            Spawn(prefabName, position, rotation, LocalPlayer, data);
+        public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation) =>
+            Spawn(prefabName, position, rotation, LocalPlayer, null);
 
         public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, byte group = 0, object[] data = null) =>
             Spawn(prefabName, position, rotation, null, data);
@@ -110,7 +110,7 @@ namespace Photon.Pun {
 
         public static bool RaiseEvent(byte eventCode, object eventContent, RaiseEventOptions raiseEventOptions, ExitGames.Client.Photon.SendOptions sendOptions) => InRoom;
 
-        public static bool LeaveRoom(bool becomeInactive = true) {
+        public static bool LeaveRoom() {
             if (!InRoom) return false;
             CurrentRoom = null;
             foreach (var go in s_instantiated) Object.Destroy(go);

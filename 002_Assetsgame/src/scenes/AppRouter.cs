@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using _GetOverIt.Content._Programmers.Scripts.Character;
 using Assets.game.commands;
 using Assets.game.logic.ads;
+using Assets.game.logic.account;
+using Assets.game.logic.analytics;
 using Assets.game.logic.starterpack;
 using Assets.game.logic.weekBonus;
 using Assets.game.model.levels;
@@ -12,13 +15,18 @@ using Assets.game.scenes.alertBox;
 using Assets.game.scenes.facebookPromo;
 using Assets.game.scenes.game;
 using Assets.game.scenes.mainScrollView;
+using Assets.game.scenes.pvpChooseMode;
+using Assets.game.scenes.pvpGame;
 using Assets.game.scenes.helpers;
 using Assets.game.scenes.storeGrab;
 using Assets.game.views.game;
+using Assets.game.views.pvpSearchOpponent;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Unity;
+using Photon.Pun;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using static DraneTro.Localization.StaticImport;
 
 namespace Assets.game.scenes
@@ -165,14 +173,61 @@ namespace Assets.game.scenes
                 .Then(() => OpenHome());
         }
 
+        /// <summary>
+        /// The mode picker opens over the hub and connects, so the server's counts reach it.
+        /// </summary>
         public Future OpenPvpChooseMode()
         {
-            throw new NotSupportedException("issue 10: PvP");
+            PushScene(() => new PvpChooseModeScene(), false);
+            PvpManager.instance.Connect(Locator.Resolve<IAccount>().userName.value);
+            return Future.Value();
         }
 
         public Future OpenNoEnergy()
         {
-            throw new NotSupportedException("issue 10: PvP");
+            return Alert(L("NO_ENERGY_TITLE"), L("NO_ENERGY_MESSAGE"), true, L("NO_ENERGY_OK"), null);
+        }
+
+        /// <summary>
+        /// Leaving the mode picker disconnects, so the room is joined only after it has gone. The
+        /// search screen shows while connecting and joining, and cancelling it leaves.
+        /// </summary>
+        public Future OpenPvpPlayground(PvpGameBundle bundle)
+        {
+            RouteBack(activeScene);
+            var pvp = PvpManager.instance;
+            var account = Locator.Resolve<IAccount>();
+            PvpSearchOpponentView search = null;
+            search = UIViews.Resolve<PvpSearchOpponentView, IPvpSearchOpponent>(Defines.UI.PvpSearchOpponent, new PvpSearchOpponent(() =>
+            {
+                pvp.LeaveRoomAndDisconnect();
+                search.HideAndDrop();
+            }));
+            search.Show();
+            return pvp.JoinRoom(account.userName.value).Then(() =>
+            {
+                search.HideAndDrop();
+                var op = SceneManager.LoadSceneAsync(bundle.Level.Level);
+                return Future.DoWhile(() => !op.isDone);
+            }).Then(() =>
+            {
+                PhotonNetwork.Instantiate("pvp/Character", UnityEngine.Object.FindObjectOfType<StartPoint>().transform.position, Quaternion.identity);
+                SetScene(() => new PvpGameSceneView(bundle, account, Locator.Resolve<IAnalytics>(), pvp));
+            });
+        }
+
+        /// <summary>
+        /// Closing the result grants its rating and awards, then goes home.
+        /// </summary>
+        public Future OpenPvpGameResult(PvpGameResultBundle result)
+        {
+            var title = result.position > 0 ? L("PVP_RESULT_PLACE", "place", result.position) : L("PVP_RESULT_NOT_FINISHED");
+            var message = L("PVP_RESULT_REWARD", "rating", result.rating, "gold", result.awards.Sum(o => o.amount));
+            return Alert(title, message, true, L("PVP_RESULT_OK"), null).Then(button =>
+            {
+                Locator.Resolve<IAccount>().AddRating(result.rating);
+                return Future.ForEach(result.awards, o => new GrantAwardCommand(o).Execute());
+            }).Then(() => OpenHome());
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Assets.game.model.levels;
 using Assets.game.model.shared.award;
+using Assets.game.scenes.pvpGame;
 using DraneTro.Async;
 
 namespace Assets.game.scenes
@@ -22,6 +23,8 @@ namespace Assets.game.scenes
         Future OpenGameResult(GameResultBundle bundle);
         Future OpenPvpChooseMode();
         Future OpenNoEnergy();
+        Future OpenPvpPlayground(PvpGameBundle bundle);
+        Future OpenPvpGameResult(PvpGameResultBundle result);
         bool RouteBack(SceneBase scene);
     }
 }

@@ -7,17 +7,14 @@ namespace GetOverIt.Trap
     /// </summary>
     public class TrapAnimated : MonoBehaviour
     {
-        [SerializeField]
-        private Animator m_animator = null;
-
         public void Stop()
         {
-            m_animator.speed = 0;
+            GetComponent<Animator>().speed = 0;
         }
 
         public void Play()
         {
-            m_animator.speed = 1;
+            GetComponent<Animator>().speed = 1;
         }
     }
 }

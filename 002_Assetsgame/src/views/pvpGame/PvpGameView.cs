@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Assets.game.utils;
 using Assets.game.views.game;
 using DraneTro;
 using DraneTro.Arch.View;
-using DraneTro.ViewTools;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
