@@ -103,6 +103,7 @@ namespace UnityEngine {
             Physics.Reset();
             EventSystem.current = null;
             UE.ASDK.Reset();
+            Photon.Pun.PhotonNetwork.Reset();
             Facebook.Unity.FB.Reset();
         }
     }

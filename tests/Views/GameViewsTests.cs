@@ -106,7 +106,7 @@ namespace Tests.Views {
 
         [Fact]
         public void SearchOpponentCountsSecondsAndRestartsWithANewModel() {
-            var view = UIViews.Resolve<PvpSearchOpponentView, IPvpSearchOpponent>("prefabs/ui/PvpSearchOpponent", new PvpSearchOpponent(null));
+            var view = UIViews.Resolve<PvpSearchOpponentView, IPvpSearchOpponent>("prefabs/pvpSearchOpponent/PvpSearchOpponent", new PvpSearchOpponent(null));
             view.Show();
             Frames(4, 0.25f);
             Assert.Equal("1", Text(view, "timerText"));
