@@ -25,7 +25,7 @@ SceneManager.sceneLoaded += (scene, mode) => {
     }
 };
 Host.Run(0.5f);
-Console.WriteLine("commands: screen | tap PATH | type PATH TEXT | wait SECONDS | quit");
+Console.WriteLine("commands: screen | tap PATH [N] | type PATH TEXT | wait SECONDS | background | level ACTION [ID] [KIND] | move PATH [N] X | quit");
 
 string line;
 while (!Host.quitRequested && (line = Console.ReadLine()) != null) {
@@ -41,7 +41,8 @@ while (!Host.quitRequested && (line = Console.ReadLine()) != null) {
                 Console.WriteLine(Path(button) + " [button]");
             break;
         case "tap":
-            if (GameObject.Find(arg) is GameObject target && Host.Tap(target)) Host.Run(0.1f);
+            var (tapPath, tapIndex) = PathAndIndex(arg);
+            if (Find(tapPath, tapIndex) is GameObject target && Host.Tap(target)) Host.Run(0.1f);
             else Console.WriteLine("nothing to tap at " + arg);
             break;
         case "type":
@@ -54,6 +55,38 @@ while (!Host.quitRequested && (line = Console.ReadLine()) != null) {
         case "wait":
             Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
             break;
+        case "background":
+            Host.Pause(true);
+            Host.Step();
+            Host.Pause(false);
+            Host.Run(0.1f);
+            break;
+        case "level":
+            var game = Object.FindObjectOfType<GameControl>();
+            var levelArgs = (arg + " 0 Wooden").Split(' ');
+            var id = int.Parse(levelArgs[1]);
+            var kind = Enum.Parse<Chest.Kind>(levelArgs[2], true);
+            if (!game) Console.WriteLine("no level");
+            else if (levelArgs[0] == "coins") game.AddCoins(id, Vector3.zero);
+            else if (levelArgs[0] == "chest") game.EnterChest(id, kind);
+            else if (levelArgs[0] == "leave-chest") game.LeaveChest(id, kind);
+            else if (levelArgs[0] == "hint") game.EnterQuery(id);
+            else if (levelArgs[0] == "leave-hint") game.LeaveQuery(id);
+            else if (levelArgs[0] == "die") game.Kill();
+            else if (levelArgs[0] == "door") game.OpenDoor();
+            else if (levelArgs[0] == "land") game.SetGrounded(true);
+            else Console.WriteLine("unknown level action: " + levelArgs[0]);
+            Host.Run(0.1f);
+            break;
+        case "move":
+            var lastWord = arg.LastIndexOf(' ');
+            var (movePath, moveIndex) = PathAndIndex(arg[..Math.Max(lastWord, 0)]);
+            if (Find(movePath, moveIndex) is GameObject moved) {
+                var position = moved.transform.position;
+                moved.transform.position = new Vector3(float.Parse(arg[(lastWord + 1)..], CultureInfo.InvariantCulture), position.y, position.z);
+                Host.Run(0.1f);
+            } else Console.WriteLine("nothing to move at " + arg);
+            break;
         case "quit":
             Host.Quit();
             break;
@@ -63,6 +96,15 @@ while (!Host.quitRequested && (line = Console.ReadLine()) != null) {
     }
 }
 Host.Quit();
+
+// A path may end in a number N: the N-th object on that path, in the order screen lists them.
+static (string, int) PathAndIndex(string arg) {
+    var last = arg.LastIndexOf(' ');
+    return last > 0 && int.TryParse(arg[(last + 1)..], out var n) ? (arg[..last], n) : (arg, 1);
+}
+
+static GameObject Find(string path, int n) =>
+    Object.FindObjectsOfType<GameObject>().Where(o => ("/" + Path(o.transform)).EndsWith("/" + path.Trim('/'))).ElementAtOrDefault(n - 1);
 
 static string Path(Component c) {
     var path = c.name;

@@ -55,6 +55,7 @@ namespace Assets.game
             Register(new ResourcesService());
             Register(new FacebookLogic());
             Register<IAppRouter>(m_router = new AppRouter());
+            m_unregister.Add(m_router.Drop);
             Register<IAppContext>(new scenes.AppContext());
 
             m_preloader = UIViews.Resolve<PreloaderView, IPreloaderViewModel>("prefabs/ui/Preloader", new PreloaderViewModel { progress = m_progress });

@@ -32,6 +32,29 @@ namespace Tests.Level {
             Assert.Contains("Analytics: LevelStart level1", log);
         }
 
+        [Fact]
+        public void ClosingTheControlChooserLeavesTheLevelRunningWithNoPauseScreen() {
+            Play(modeChosen: false);
+            Tap(alert.m_positiveButton);
+            var time = game.time;
+            Frames(2);
+            Assert.Null(View<GamePauseView>());
+            Assert.True(game.time > time);
+        }
+
+        [Fact]
+        public void ReturningFromTheBackgroundPausesTheLevelWithThePauseScreen() {
+            Play();
+            Host.Pause(true);
+            Frames(1);
+            Assert.Null(hud);
+            Host.Pause(false);
+            var time = game.time;
+            Frames(2);
+            Assert.NotNull(View<GamePauseView>());
+            Assert.Equal(time, game.time);
+        }
+
         [Theory]
         [InlineData("success", false, true)]
         [InlineData("cancel", true, true)]

@@ -32,13 +32,25 @@ using static DraneTro.Localization.StaticImport;
 namespace Assets.game.scenes
 {
     /// <summary>
-    /// Popups open as overlays over the current screen and close themselves through the router.
+    /// Popups open over the current screen, which keeps running and only loses focus, and close
+    /// themselves through the router. Going to the background pauses the active scene; coming
+    /// back resumes it.
     /// </summary>
     internal class AppRouter : Router<SceneBase>, IAppRouter
     {
         private int m_sceneCount;
         private MainScrollScene m_hub;
         private List<Action> m_hubPopups;
+
+        public AppRouter()
+        {
+            Engine.applicationPause.Connect(OnApplicationPause);
+        }
+
+        internal void Drop()
+        {
+            Engine.applicationPause.Disconnect(OnApplicationPause);
+        }
 
         //--------------------------------------------------------------------------------------------------------------
 
@@ -250,12 +262,18 @@ namespace Assets.game.scenes
         {
             var completer = new Completer();
             TScene scene = null;
-            Action open = () => PushScene(() => scene = create(() => RouteBack(scene)), true, completer.Complete);
+            Action open = () => PushScene(() => scene = create(() => RouteBack(scene)), false, completer.Complete);
             if (m_hubPopups != null)
                 m_hubPopups.Add(open);
             else
                 open();
             return completer.future;
+        }
+
+        private void OnApplicationPause(params object[] args)
+        {
+            if (m_sceneCount > 0)
+                activeScene.ApplySceneEvent((bool)args[0] ? SceneEvent.Pause : SceneEvent.Resume);
         }
 
         protected override void OnCreated(SceneBase scene)

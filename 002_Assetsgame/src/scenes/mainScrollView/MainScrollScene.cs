@@ -199,6 +199,7 @@ namespace Assets.game.scenes.mainScrollView
             // Only the visible page gets Enter and Leave with hub focus, while pause, resume and
             // drop go to every page.
             m_activeScene.ApplySceneEvent(SceneEvent.Enter);
+            context.MainMenuScroll((int)activeScreen);
         }
 
         protected override void OnFocusLost()
