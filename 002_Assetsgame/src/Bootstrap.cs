@@ -57,7 +57,7 @@ namespace Assets.game
             Register<IAppRouter>(m_router = new AppRouter());
             Register<IAppContext>(new scenes.AppContext());
 
-            m_preloader = UIViews.Resolve<PreloaderView, IPreloaderViewModel>("prefabs/ui/Preloader", new PreloaderViewModel { progress = m_progress });
+            m_preloader = UIViews.Resolve<PreloaderView, IPreloaderViewModel>(Defines.UI.Preloader, new PreloaderViewModel { progress = m_progress });
             m_preloader.ShowLoading();
             m_preloader.Show();
         }

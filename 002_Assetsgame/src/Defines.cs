@@ -16,6 +16,7 @@ namespace Assets.game
 			public const string Game = "prefabs/game/Game";
 			public const string GamePause = "prefabs/game/GamePause";
 			public const string GameLose = "prefabs/game/GameLose";
+			public const string GameDoor = "prefabs/game/GameDoor";
 			public const string Chest = "prefabs/chest/Chest";
 			public const string MainMenu = "prefabs/mainMenu/MainMenu";
 			public const string MainScrollView = "prefabs/mainScrollView/MainScrollView";
@@ -27,6 +28,7 @@ namespace Assets.game
 			public const string Roulette = "prefabs/roulette/Roulette";
 			public const string Header = "prefabs/ui/Header";
 			public const string FooterPanel = "prefabs/ui/FooterPanel";
+			public const string Preloader = "prefabs/ui/Preloader";
 			public const string StoreGrab = "prefabs/storeGrab/StoreGrab";
 			public const string StoreGrabEpic = "prefabs/storeGrab/StoreGrabEpic";
 			public const string QuestGrab = "prefabs/storeGrab/QuestGrab";

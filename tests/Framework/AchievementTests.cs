@@ -40,5 +40,27 @@ namespace Tests.Framework {
             Assert.Equal(0, second.value);
             Assert.Null(manager.GetAchievement("missing"));
         }
+
+        [Fact]
+        public void AWinRevealingTheHiddenNextTierCountsOnce() {
+            var root = Path.Combine(dataPath, "Resources");
+            Directory.CreateDirectory(Path.Combine(root, "A"));
+            File.WriteAllText(Path.Combine(root, "A/all.asset"), "{\"m_achievements\":[\"A/bronze\",\"A/silver\"]}");
+            File.WriteAllText(Path.Combine(root, "A/bronze.asset"), "{\"m_id\":\"bronze\",\"m_property\":\"wins\",\"m_total\":3,\"m_next\":\"A/silver\"}");
+            File.WriteAllText(Path.Combine(root, "A/silver.asset"), "{\"m_id\":\"silver\",\"m_property\":\"wins\",\"m_hidden\":true,\"m_total\":6}");
+            Resources.rootPath = root;
+            var manager = new AchievementManager();
+            try {
+                manager.Initialize(Resources.Load<AchievementsSettings>("A/all"), new PlayerPrefsStorage());
+            } finally {
+                Resources.rootPath = null;
+            }
+            var silver = manager.GetAchievement("silver");
+
+            for(int i = 0; i < 3; i++) manager.IncrementProperty("wins", 1);
+            Assert.Equal(3, silver.value);
+            manager.IncrementProperty("wins", 2);
+            Assert.Equal(5, silver.value);
+        }
     }
 }

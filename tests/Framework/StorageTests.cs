@@ -78,6 +78,8 @@ namespace Tests.Framework {
             Assert.Equal("a\"b", storage.GetString("s"));
             File.WriteAllText(path, "[1]");
             Assert.False(new JsonFileStorage(path, new PlainCrypt()).HasKey("n"));
+            File.WriteAllText(path, "{\"n\":");
+            Assert.False(new JsonFileStorage(path, new PlainCrypt()).HasKey("n"));
         }
     }
 }

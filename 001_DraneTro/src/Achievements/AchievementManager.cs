@@ -45,10 +45,11 @@ namespace DraneTro.Achievements {
         }
 
         public void IncrementProperty(string propertyID, int added) {
+            var revealed = m_achievements.Select(a => a.revealed).ToArray();
             for(int i = 0; i < m_achievements.Length; i++) {
                 // Property IDs match with case, unlike achievement IDs. Every achievement sharing
-                // the property is incremented.
-                if(m_achievements[i].settings.property.Equals(propertyID)) {
+                // the property and revealed before this call is incremented.
+                if(revealed[i] && m_achievements[i].settings.property.Equals(propertyID)) {
                     m_achievements[i].Increment(added);
                 }
             }

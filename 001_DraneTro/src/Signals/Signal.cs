@@ -3,7 +3,8 @@ using System.Collections.Generic;
 namespace DraneTro.Signals {
     /// <summary>
     /// Calls its handlers in descending priority, those of equal priority in the order they were
-    /// connected. Handlers connected or disconnected during Emit take effect from the next Emit.
+    /// connected. Handlers connected during Emit are called from the next Emit; those disconnected
+    /// during Emit are skipped in that one already.
     /// </summary>
     public class Signal : ISignal {
         public void Connect(SignalHandler handler, int priority = 0) => Add(handler, priority, false);

@@ -149,7 +149,7 @@ namespace Assets.game.scenes
         /// </summary>
         public Future OpenPlayground(SingleGameBundle bundle)
         {
-            var door = UIViews.Resolve<GameDoorView, GameDoorViewModel>("prefabs/game/GameDoor", new GameDoorViewModel());
+            var door = UIViews.Resolve<GameDoorView, GameDoorViewModel>(Defines.UI.GameDoor, new GameDoorViewModel());
             door.Show();
             SingleGameScene scene = null;
             SetScene(() => scene = new SingleGameScene(bundle));
@@ -163,7 +163,7 @@ namespace Assets.game.scenes
         public Future OpenGameResult(GameResultBundle bundle)
         {
             var ads = Locator.Resolve<Ads>();
-            var message = L("GAMERESULT_STARS", "old", bundle.oldStars, "new", bundle.newStars) + "\n" + AwardsText(bundle.awards);
+            var message = L("GAMERESULT_STARS", "old", bundle.oldStars, "new", bundle.newStars) + (bundle.awards.Any() ? "\n" + AwardsText(bundle.awards) : "");
             var canDouble = !bundle.forceNoGameDoubleAd && ads.IsGameDoubleRewardedReady;
             Func<Future> grant = () => Future.ForEach(bundle.awards, o => new GrantAwardCommand(o).Execute());
 
@@ -201,6 +201,8 @@ namespace Assets.game.scenes
             search = UIViews.Resolve<PvpSearchOpponentView, IPvpSearchOpponent>(Defines.UI.PvpSearchOpponent, new PvpSearchOpponent(() =>
             {
                 pvp.LeaveRoomAndDisconnect();
+                var layer = LayerMask.NameToLayer("Player");
+                Physics.IgnoreLayerCollision(layer, layer, false);
                 search.HideAndDrop();
             }));
             search.Show();

@@ -14,7 +14,13 @@ namespace DraneTro.Serialization.Json {
             m_node = node;
         }
 
-        public static JSONObject Parse(string json) => new JSONObject(JsonNode.Parse(json));
+        public static JSONObject Parse(string json) {
+            try {
+                return new JSONObject(JsonNode.Parse(json));
+            } catch(JsonException) {
+                return new JSONObject(null);
+            }
+        }
 
         public static JSONObject CreateObject() => new JSONObject(new JsonObject());
 

@@ -8,7 +8,7 @@ namespace Assets.game.model.levels
 {
 	/// <summary>
 	/// A race to open: the chosen mode, the bots, and the level drawn by probability from the enabled levels open at
-	/// the player's count of races started.
+	/// the player's count of races started, or from all the enabled levels when none is open.
 	/// </summary>
 	public class PvpGameBundle
 	{
@@ -22,6 +22,7 @@ namespace Assets.game.model.levels
 			BotConfiguration = bots;
 			int played = account.pvpLevelsStarted.value;
 			List<PvPLevelDef> levels = pvp.Where(x => x.Enabled && played >= x.MinPlayedTimes && played < x.MaxPlayerTimes).ToList();
+			if (levels.Count == 0) levels = pvp.Where(x => x.Enabled).ToList();
 			float roll = Random.value * levels.Sum(x => x.Probability);
 			Level = levels.FirstOrDefault(x => (roll -= x.Probability) < 0) ?? levels.Last();
 		}

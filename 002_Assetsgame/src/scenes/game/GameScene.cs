@@ -55,7 +55,7 @@ namespace Assets.game.scenes.game
 			var op = SceneManager.LoadSceneAsync(sceneName);
 			while(!op.isDone)
 			{
-				progress(op.progress, $"LOADING {Mathf.RoundToInt(op.progress*100)}%");
+				progress(op.progress, null);
 				yield return null;
 			}
 		}
