@@ -87,6 +87,18 @@ namespace Tests.Hub {
         }
 
         [Fact]
+        public void StoreTimeBonusAdAddsTheSkinnerBoxTicketAndShowsEachAward() {
+            Start();
+            Tap(footer.m_shopButton);
+            Tap(View<StoreBonusItemView>().m_openButton);
+            Frames(1);
+            Assert.Equal((150, 1), (account.gold, account.tickets));
+            Assert.Equal("x100", View<StoreGrabView>().m_amount.text);
+            Tap(View<StoreGrabView>().m_grabButton);
+            Assert.Equal("x1", View<StoreGrabView>().m_amount.text);
+        }
+
+        [Fact]
         public void CollectionKnifeIsBoughtWithGoldAndActivatedButRefusedWithoutGold() {
             Start();
             Tap(footer.m_collectionButton);

@@ -38,7 +38,7 @@ namespace Tests.Pvp {
 
         static IAppRouter router => Locator.Resolve<IAppRouter>();
         static PvpChooseModeView picker => View<PvpChooseModeView>();
-        static string LockText(string tile) => picker.transform.Find(tile + "/lockText").GetComponent<TMP_Text>().text;
+        static string LockText(string tile) => picker.transform.Find(tile + "/lockedRoot/lockText").GetComponent<TMP_Text>().text;
         static bool Unlocked(string tile) => picker.transform.Find(tile + "/unlockedRoot").gameObject.activeSelf;
         static void TapTile(string tile) => Tap(picker.transform.Find(tile + "/buttons0"));
         static AlertBoxView alert => View<AlertBoxView>();
@@ -71,12 +71,12 @@ namespace Tests.Pvp {
             OpenPicker(false);
             Assert.False(Unlocked("race"));
             Assert.Equal("Pass 0/3 levels to unlock", LockText("race"));
-            Assert.Equal("Collect 0/3 items to unlock", LockText("deadRace"));
+            Assert.Equal("Collect 0/3 sets to unlock", LockText("deadRace"));
             var sets = (Account)account;
             for (int i = 0; i < 3; i++) sets.AddGrabbedSet("set" + i);
             Frames(1);
             Assert.True(Unlocked("deadRace"));
-            Assert.Equal("Collect 3/20 items to unlock", LockText("royalRace"));
+            Assert.Equal("Collect 3/20 sets to unlock", LockText("royalRace"));
             for (int i = 3; i < 20; i++) sets.AddGrabbedSet("set" + i);
             Frames(1);
             Assert.Equal("Coming soon", LockText("royalRace"));

@@ -60,6 +60,16 @@ namespace Tests.Scenes {
         }
 
         [Fact]
+        public void NameBoxKeepsTheNameWhenTheTextValidatesToNothing() {
+            router.NameInputAlert();
+            var view = View<AlertInputBoxView>();
+            view.m_input.text = " !? ";
+            Frames(1);
+            Tap(view.m_positiveButton);
+            Assert.Equal("Player", account.userName.value);
+        }
+
+        [Fact]
         public void CreditsLeaveOnBack() {
             router.PushScene(() => new AuthorsScene(), false);
             Assert.True(router.activeScene.header.back);

@@ -97,7 +97,7 @@ namespace Tests.Views {
             Assert.False(Active(view, "race/lockedRoot"));
             Assert.True(Active(view, "deadRace/lockedRoot"));
             Assert.False(Active(view, "deadRace/unlockedRoot"));
-            Assert.Equal("Level 9", Text(view, "royalRace/lockText"));
+            Assert.Equal("Level 9", Text(view, "royalRace/lockedRoot/lockText"));
             Tap(view, "race/buttons0");
             Tap(view, "deadRace/buttons0");
             Tap(view, "editProfileButton");

@@ -1,3 +1,5 @@
+using DraneTro.Async;
+using DraneTro.Tweens;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,7 @@ namespace DraneTro.Storage {
     using System.Linq;
     using System.Security.Cryptography;
     using System.Text;
+    using DraneTro.Serialization.Json;
     using UnityEngine;
 
     /// <summary>

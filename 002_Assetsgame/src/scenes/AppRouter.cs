@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using _GetOverIt.Content._Programmers.Scripts.Character;
 using Assets.game.commands;
+using Assets.game.logic.adSkinnerBox;
 using Assets.game.logic.ads;
 using Assets.game.logic.account;
 using Assets.game.logic.analytics;
@@ -168,7 +169,7 @@ namespace Assets.game.scenes
             Func<Future> grant = () => Future.ForEach(bundle.awards, o => new GrantAwardCommand(o).Execute());
 
             return Alert(L("GAMERESULT_LEVEL_NUM", "level", bundle.levelNum), message, false, L("GAMERESULT_OK"), canDouble ? L("GAMERESULT_DOUBLE") : null)
-                .Then(button => (button == AlertButton.Negative ? ads.ShowGameDoubleRewarded().Then(grant) : Future.Value()).Catch<OperationCanceledException>(ex => { }))
+                .Then(button => (button == AlertButton.Negative ? ads.ShowGameDoubleRewarded().Then(() => Future.ForEach(Locator.Resolve<AdSkinnerBox>().PutAward(bundle.awards), o => new GrantAwardCommand(o).Execute())) : Future.Value()).Catch<OperationCanceledException>(ex => { }))
                 .Then(grant)
                 .Then(() => OpenHome());
         }

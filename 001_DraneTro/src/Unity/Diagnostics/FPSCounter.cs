@@ -1,4 +1,5 @@
 using System;
+using DraneTro.Signals;
 using UnityEngine;
 
 namespace DraneTro.Unity.Diagnostics {

@@ -79,7 +79,10 @@ namespace Assets.game.logic.account {
 		public string ValidateUserName(string name) =>
 			new string(name.Where(c => char.IsLetterOrDigit(c) || c == ' ').Take(MaxUserNameLength).ToArray());
 
-		public void SetUserName(string name) => m_userName.value = ValidateUserName(name).Trim();
+		public void SetUserName(string name) {
+			var valid = ValidateUserName(name).Trim();
+			if(valid != "") m_userName.value = valid;
+		}
 
 		public bool HasKnife(string key) => m_knives.value.Contains(key);
 		public bool HasCharacter(string key) => m_characters.value.Contains(key);

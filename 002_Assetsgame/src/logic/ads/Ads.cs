@@ -6,6 +6,7 @@ using DraneTro.Logging;
 using DraneTro.Purchasing;
 using DraneTro.Unity;
 using Assets.game.logic.account;
+using Assets.game.logic.analytics;
 using Assets.game.logic.stats;
 using Assets.game.logic.tutorialChapter;
 using Assets.game.logic.ads;

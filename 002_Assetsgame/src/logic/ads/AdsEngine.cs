@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DraneTro.Async;
+using DraneTro.Unity;
 using Assets.game.logic.ads.actions;
 using Assets.game.model.ads;
+using Assets.game.logic.analytics;
 
 namespace Assets.game.logic.ads {
 	/// <summary>

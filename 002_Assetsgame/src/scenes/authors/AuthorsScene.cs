@@ -1,4 +1,5 @@
 using Assets.game.views.authors;
+using DraneTro.Unity;
 
 namespace Assets.game.scenes.authors
 {

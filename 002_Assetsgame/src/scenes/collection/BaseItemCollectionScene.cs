@@ -58,7 +58,7 @@ namespace Assets.game.scenes.collection
                 }
                 else if (m_priceHelper.CanBuy(def.key, def.price))
                 {
-                    TryToBuyItem(def, award, choose);
+                    TryToBuyItem(def, award, choose).Catch(new Action<OperationCanceledException>((ex) => { }));
                 }
             };
             return new CollectionItemModel(def, award, () => has(def.key), () => active.value == def.key, choose);

@@ -1,4 +1,6 @@
+using Assets.game.commands;
 using Assets.game.logic.account;
+using Assets.game.logic.analytics;
 using Assets.game.logic.itemRepo;
 using Assets.game.model.item;
 using Assets.game.model.shared.award;

@@ -3,6 +3,7 @@ using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Unity;
 using Assets.game.logic.ads;
+using Assets.game.logic.account;
 using Assets.game.logic.dropSystem;
 using Assets.game.logic.rateUs;
 using Assets.game.logic.analytics;

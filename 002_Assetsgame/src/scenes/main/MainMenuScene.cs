@@ -7,6 +7,7 @@ using Assets.game.logic.levelsRepo;
 using Assets.game.logic.tutorialChapter;
 using Assets.game.logic.weekBonus;
 using Assets.game.model.levels;
+using Assets.game.views.alertBox;
 using Assets.game.views.mainMenu;
 using DraneTro.Async;
 using DraneTro.Unity;

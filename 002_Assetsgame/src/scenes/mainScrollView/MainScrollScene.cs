@@ -8,6 +8,7 @@ using Assets.game.logic.analytics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
+using UnityEngine.UI.Extensions;
 
 namespace Assets.game.scenes.mainScrollView
 {
@@ -82,6 +83,7 @@ namespace Assets.game.scenes.mainScrollView
             view.ScrollSnap.Start();
             view.ScrollSnap.UpdateList();
             view.ScrollSnap.SetPage(m_startSceneIndex);
+            Locator.Resolve<logic.ads.Ads>().CheckBanner();
         }
 
         private void OnScrollSnapPageChange(int pageIndex)

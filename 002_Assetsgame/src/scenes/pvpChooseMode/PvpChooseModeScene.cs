@@ -1,4 +1,5 @@
 using Assets.game.logic.account;
+using Assets.game.logic.analytics;
 using Assets.game.logic.levelsRepo;
 using Assets.game.model.levels;
 using Assets.game.views.pvpChooseMode;

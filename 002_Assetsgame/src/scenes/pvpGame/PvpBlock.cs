@@ -1,4 +1,8 @@
+using _GetOverIt.Content._Programmers.Scripts;
 using _GetOverIt.Content._Programmers.Scripts.Character;
+using Assets.game.model.levels;
+using Photon.Pun;
+using Photon.Realtime;
 using UnityEngine;
 
 namespace Assets.game.scenes.pvpGame

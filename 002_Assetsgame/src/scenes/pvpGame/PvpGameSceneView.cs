@@ -9,6 +9,7 @@ using Assets.game.views.game;
 using Assets.game.views.pvpGame;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DraneTro.Async;
+using DraneTro.Unity;
 using DraneTro.Localization;
 using UnityEngine;
 

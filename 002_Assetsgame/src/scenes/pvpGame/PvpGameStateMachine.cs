@@ -1,7 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using _GetOverIt.Content._Programmers.Scripts.Character;
+using Assets.game.views.pvpGame;
+using DraneTro.Async;
+using DraneTro.Unity;
 using DraneTro.Localization;
 using ExitGames.Client.Photon;
 using game.scenes.pvpGame;

@@ -1,5 +1,6 @@
 using System;
 using DraneTro.Async;
+using DraneTro.Unity;
 using UnityEngine;
 
 namespace Assets.game.scenes.pvpGame

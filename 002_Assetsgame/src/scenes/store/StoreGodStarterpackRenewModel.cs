@@ -2,6 +2,7 @@
 
 using Assets.game.logic.starterpack;
 using Assets.game.model.store;
+using Assets.game.scenes.commands;
 using Assets.game.views.store.items;
 using DraneTro.Arch.View;
 using DraneTro.Arch.View.Primitives;

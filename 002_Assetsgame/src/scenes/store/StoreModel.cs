@@ -5,6 +5,7 @@ using Assets.game.logic.storeRepo;
 using Assets.game.views.store;
 using DraneTro.Arch.View;
 using DraneTro.Async;
+using DraneTro.Arch.View.Primitives;
 using DraneTro.Unity;
 using UnityEngine;
 

@@ -1,8 +1,11 @@
 #region
 
 using Assets.game.logic.account;
+using Assets.game.model.store;
 using Assets.game.views.store.items;
 using DraneTro.Arch.View;
+using DraneTro.Async;
+using DraneTro.Localization;
 using DraneTro.Unity;
 
 #endregion

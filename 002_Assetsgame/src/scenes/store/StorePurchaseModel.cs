@@ -2,12 +2,15 @@ using Assets.game.commands;
 using Assets.game.model.shared.award;
 using Assets.game.model.shared.price;
 using Assets.game.model.store;
+using Assets.game.scenes.commands;
 using Assets.game.scenes.helpers;
+using Assets.game.views.currencies;
 using Assets.game.views.store.items;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Localization;
 using DraneTro.Unity;
+using UnityEngine;
 
 namespace Assets.game.scenes.store
 {

@@ -1,6 +1,8 @@
 #region
 
 using Assets.game.views.store;
+using DraneTro.Async;
+using DraneTro.Unity;
 using UnityEngine;
 
 #endregion
@@ -34,7 +36,7 @@ namespace Assets.game.scenes.store
                 }
             );
 
-            CreateView( Defines.UI.Store, new StoreModel(), parent );
+            CreateView( Defines.UI.Store, new StoreModel(), null );
         }
     }
 }

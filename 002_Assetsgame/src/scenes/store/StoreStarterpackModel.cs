@@ -6,11 +6,14 @@ using Assets.game.logic.account;
 using Assets.game.logic.starterpack;
 using Assets.game.model.shared.price;
 using Assets.game.scenes.helpers;
+using Assets.game.views.store;
 using Assets.game.views.store.items;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Localization;
 using DraneTro.Unity;
+using UnityEngine;
+using ModeDef = Assets.game.model.shared.mode.ModeDef;
 
 #endregion
 

@@ -5,6 +5,7 @@ using Assets.game.logic.itemRepo;
 using DraneTro.Async;
 using DraneTro.resources;
 using DraneTro.Unity;
+using UnityEngine;
 using Assets.game.views.storeGrab;
 using Assets.game.views.currencies;
 using Assets.game.logic.account;

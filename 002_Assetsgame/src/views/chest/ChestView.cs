@@ -1,5 +1,6 @@
 using System;
 using Assets.game.views.collection;
+using DraneTro;
 using DraneTro.Arch.View;
 using DraneTro.ViewTools;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.game.views.game;
+using DraneTro;
 using DraneTro.Async;
 
 namespace Assets.game.views.pvpGame

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.game.views.game;
 using DraneTro;
 using DraneTro.Arch.View;
+using DraneTro.ViewTools;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

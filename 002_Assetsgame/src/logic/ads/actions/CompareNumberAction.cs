@@ -1,6 +1,9 @@
 using System;
+using Assets.game.logic.account;
+using Assets.game.logic.stats;
 using Assets.game.model.ads;
 using DraneTro.Logging;
+using DraneTro.Unity;
 
 namespace Assets.game.logic.ads.actions {
 	/// <summary>

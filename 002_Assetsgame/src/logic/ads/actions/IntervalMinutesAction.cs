@@ -1,4 +1,5 @@
 using System;
+using Assets.game.logic.account;
 using Assets.game.model.ads;
 using DraneTro.Logging;
 using DraneTro.Storage;
