@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using DraneTro.Achievements;
 using DraneTro.Storage;
 using UnityEngine;
@@ -7,14 +8,15 @@ using Xunit;
 
 namespace Tests.Framework {
     public class AchievementTests : TestBase {
-        [Fact]
-        public void UnlockingRevealsTheHiddenNextWithItsProgress() {
+        /// <summary>
+        /// Writes the achievement assets under A/, listed in the given order, and loads them.
+        /// </summary>
+        AchievementManager Load(params (string name, string json)[] achievements) {
             var root = Path.Combine(dataPath, "Resources");
             Directory.CreateDirectory(Path.Combine(root, "A"));
-            File.WriteAllText(Path.Combine(root, "A/all.asset"), "{\"m_achievements\":[\"A/second\",\"A/first\",\"A/secret\"]}");
-            File.WriteAllText(Path.Combine(root, "A/first.asset"), "{\"m_id\":\"first\",\"m_property\":\"wins\",\"m_total\":2,\"m_next\":\"A/second\"}");
-            File.WriteAllText(Path.Combine(root, "A/second.asset"), "{\"m_id\":\"second\",\"m_property\":\"wins\",\"m_tags\":[\"tier\"],\"m_hidden\":true,\"m_total\":5,\"m_revealed\":[\"A/secret\"]}");
-            File.WriteAllText(Path.Combine(root, "A/secret.asset"), "{\"m_id\":\"secret\",\"m_property\":\"x\",\"m_hidden\":true}");
+            File.WriteAllText(Path.Combine(root, "A/all.asset"), "{\"m_achievements\":[" + string.Join(",", achievements.Select(o => "\"A/" + o.name + "\"")) + "]}");
+            foreach (var (name, json) in achievements)
+                File.WriteAllText(Path.Combine(root, "A/" + name + ".asset"), json);
             Resources.rootPath = root;
             var manager = new AchievementManager();
             try {
@@ -22,6 +24,15 @@ namespace Tests.Framework {
             } finally {
                 Resources.rootPath = null;
             }
+            return manager;
+        }
+
+        [Fact]
+        public void UnlockingRevealsTheHiddenNextWithItsProgress() {
+            var manager = Load(
+                ("second", "{\"m_id\":\"second\",\"m_property\":\"wins\",\"m_tags\":[\"tier\"],\"m_hidden\":true,\"m_total\":5,\"m_revealed\":[\"A/secret\"]}"),
+                ("first", "{\"m_id\":\"first\",\"m_property\":\"wins\",\"m_total\":2,\"m_next\":\"A/second\"}"),
+                ("secret", "{\"m_id\":\"secret\",\"m_property\":\"x\",\"m_hidden\":true}"));
             var incremented = new List<string>();
             manager.achievementIncremented += a => incremented.Add(a.settings.id + a.value);
             var second = manager.GetAchievement("SECOND");
@@ -43,18 +54,9 @@ namespace Tests.Framework {
 
         [Fact]
         public void AWinRevealingTheHiddenNextTierCountsOnce() {
-            var root = Path.Combine(dataPath, "Resources");
-            Directory.CreateDirectory(Path.Combine(root, "A"));
-            File.WriteAllText(Path.Combine(root, "A/all.asset"), "{\"m_achievements\":[\"A/bronze\",\"A/silver\"]}");
-            File.WriteAllText(Path.Combine(root, "A/bronze.asset"), "{\"m_id\":\"bronze\",\"m_property\":\"wins\",\"m_total\":3,\"m_next\":\"A/silver\"}");
-            File.WriteAllText(Path.Combine(root, "A/silver.asset"), "{\"m_id\":\"silver\",\"m_property\":\"wins\",\"m_hidden\":true,\"m_total\":6}");
-            Resources.rootPath = root;
-            var manager = new AchievementManager();
-            try {
-                manager.Initialize(Resources.Load<AchievementsSettings>("A/all"), new PlayerPrefsStorage());
-            } finally {
-                Resources.rootPath = null;
-            }
+            var manager = Load(
+                ("bronze", "{\"m_id\":\"bronze\",\"m_property\":\"wins\",\"m_total\":3,\"m_next\":\"A/silver\"}"),
+                ("silver", "{\"m_id\":\"silver\",\"m_property\":\"wins\",\"m_hidden\":true,\"m_total\":6}"));
             var silver = manager.GetAchievement("silver");
 
             for(int i = 0; i < 3; i++) manager.IncrementProperty("wins", 1);

@@ -178,11 +178,11 @@ namespace Assets.game.scenes
             var ads = Locator.Resolve<Ads>();
             var message = L("GAMERESULT_STARS", "old", bundle.oldStars, "new", bundle.newStars) + (bundle.awards.Any() ? "\n" + AwardsText(bundle.awards) : "");
             var canDouble = !bundle.forceNoGameDoubleAd && ads.IsGameDoubleRewardedReady;
-            Func<Future> grant = () => Future.ForEach(bundle.awards, o => new GrantAwardCommand(o).Execute());
+            Func<AwardDef[], Future> grant = awards => Future.ForEach(awards, o => new GrantAwardCommand(o).Execute());
 
             return Alert(L("GAMERESULT_LEVEL_NUM", "level", bundle.levelNum), message, false, L("GAMERESULT_OK"), canDouble ? L("GAMERESULT_DOUBLE") : null)
-                .Then(button => (button == AlertButton.Negative ? ads.ShowGameDoubleRewarded().Then(() => Future.ForEach(Locator.Resolve<AdSkinnerBox>().PutAward(bundle.awards), o => new GrantAwardCommand(o).Execute())) : Future.Value()).Catch<OperationCanceledException>(ex => { }))
-                .Then(grant)
+                .Then(button => (button == AlertButton.Negative ? ads.ShowGameDoubleRewarded().Then(() => grant(Locator.Resolve<AdSkinnerBox>().PutAward(bundle.awards))) : Future.Value()).Catch<OperationCanceledException>(ex => { }))
+                .Then(() => grant(bundle.awards))
                 .Then(() => OpenHome());
         }
 
