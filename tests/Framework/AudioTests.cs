@@ -11,6 +11,7 @@ namespace Tests.Framework {
             click.name = "click";
             JsonUtility.FromJsonOverwrite("{\"m_tag\":\"sound\",\"m_outTransition\":{\"hasValue\":true,\"value\":0.5}}", click);
             Audio.Init(new AudioEvent[] { click });
+            Assert.False(Audio.isGroupMuted(""));
             var button = new GameObject("button");
             button.AddComponent<ButtonClickAudio>().m_audioEvent = click;
             Host.Tap(button);
@@ -27,6 +28,10 @@ namespace Tests.Framework {
             Assert.False(source.isPlaying);
             Audio.Init(new AudioEvent[] { click });
             Assert.True(Audio.isGroupMuted("sound"));
+            Audio.SetGroupMuted("sound", false);
+            Audio.Init(new AudioEvent[] { click });
+            Assert.False(Audio.isGroupMuted("sound"));
+            Assert.False(Audio.isGroupMuted(""));
             Assert.Throws<ArgumentOutOfRangeException>(() => Audio.GetPlayer("missing"));
         }
     }

@@ -13,7 +13,8 @@ using Xunit;
 namespace Tests.Framework {
     public class StorageTests : TestBase {
         class PlainCrypt : ICrypt {
-            public byte[] Encrypt(string text) => Encoding.UTF8.GetBytes(text);
+            public bool fails;
+            public byte[] Encrypt(string text) => fails ? throw new IOException("disk full") : Encoding.UTF8.GetBytes(text);
             public string Decrypt(byte[] data) => Encoding.UTF8.GetString(data);
         }
 
@@ -54,9 +55,16 @@ namespace Tests.Framework {
             var storage = new CryptedPlayerPrefsStorage(new string('k', 32));
             storage.SetInt("gold", 50);
             Assert.Equal(50, storage.GetInt("gold"));
-            var raw = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("gold%%rw"))).ToLowerInvariant();
+            static string Entry(string name) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(name))).ToLowerInvariant();
+            var raw = Entry("gold%%rw");
             Assert.Equal("50", PlayerPrefs.GetString(raw));
             PlayerPrefs.SetString(raw, "5000");
+            Assert.Equal(7, storage.GetInt("gold", 7));
+            storage.SetInt("gold", 50);
+            PlayerPrefs.SetString(Entry("gold%%iv"), "not base64!");
+            Assert.Equal(7, storage.GetInt("gold", 7));
+            storage.SetInt("gold", 50);
+            PlayerPrefs.SetString(Entry("gold%%t"), Convert.ToBase64String(new byte[5]));
             Assert.Equal(7, storage.GetInt("gold", 7));
             PlayerPrefs.DeleteKey(raw);
             Assert.False(storage.HasKey("gold"));
@@ -76,6 +84,14 @@ namespace Tests.Framework {
             Assert.Equal(3f, storage.GetFloat("n"));
             Assert.Equal(1, storage.GetInt("f"));
             Assert.Equal("a\"b", storage.GetString("s"));
+            var crypt = new PlainCrypt { fails = true };
+            storage = new JsonFileStorage(path, crypt);
+            storage.SetInt("n", 4);
+            Assert.Throws<IOException>(() => storage.Save());
+            Assert.Equal(3, new JsonFileStorage(path, new PlainCrypt()).GetInt("n"));
+            crypt.fails = false;
+            Assert.True(storage.Save());
+            Assert.Equal(4, new JsonFileStorage(path, new PlainCrypt()).GetInt("n"));
             File.WriteAllText(path, "[1]");
             Assert.False(new JsonFileStorage(path, new PlainCrypt()).HasKey("n"));
             File.WriteAllText(path, "{\"n\":");

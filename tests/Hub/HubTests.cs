@@ -67,6 +67,11 @@ namespace Tests.Hub {
             Frames(1);
             Assert.Equal("4", menu.pveCounterText.text);
             Assert.True(menu.pvpUnlockedRoot.activeSelf);
+            account.AddLevel("removedLevel");
+            Frames(1);
+            Assert.Equal("0", menu.pveCounterText.text);
+            Tap(menu.m_playButton);
+            Assert.NotNull(hub);
         }
 
         [Fact]

@@ -26,9 +26,8 @@ namespace DraneTro.Audio {
             m_rootObject = new GameObject("Audio");
             GameObject.DontDestroyOnLoad(m_rootObject);
 
-            // An empty pref splits into one empty-string entry, so an event with an empty tag
-            // starts muted.
-            m_mutedGroups = PlayerPrefs.GetString(PREFS_KEY).Split('|').ToList();
+            // Empty entries are dropped, so an empty pref mutes nothing.
+            m_mutedGroups = PlayerPrefs.GetString(PREFS_KEY).Split('|', StringSplitOptions.RemoveEmptyEntries).ToList();
 
             foreach(var audioEvent in audioEvents) {
                 if(audioEvent == null) throw new ArgumentNullException("audioEvents[]");
@@ -88,9 +87,7 @@ namespace DraneTro.Audio {
                 }
             }
 
-            // Aggregate without a seed throws on an empty list. This list always has at least one
-            // entry after Add, or after a Remove from a list read via Split.
-            PlayerPrefs.SetString(PREFS_KEY, m_mutedGroups.Aggregate((a, b) => a + "|" + b));
+            PlayerPrefs.SetString(PREFS_KEY, string.Join("|", m_mutedGroups));
             if(groupMutedChanged != null) groupMutedChanged(name, muted);
         }
 

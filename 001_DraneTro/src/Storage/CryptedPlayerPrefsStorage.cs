@@ -53,15 +53,20 @@ namespace DraneTro.Storage {
         public string GetString(string key, string defaultValue = @"""""") {
             if(!HasKey(key)) return defaultValue;
 
-            var vector = Convert.FromBase64String(PlayerPrefs.GetString(GetIVKey(key)));
-            // A wrong IV length would make the decryptor fail, so it is treated as missing data.
-            if(vector.Length != 16) return defaultValue;
+            // An entry that is not base64 or does not decrypt counts as tampered too.
+            try {
+                var vector = Convert.FromBase64String(PlayerPrefs.GetString(GetIVKey(key)));
+                // A wrong IV length would make the decryptor fail, so it is treated as missing data.
+                if(vector.Length != 16) return defaultValue;
 
-            var rawValue = PlayerPrefs.GetString(GetRawKey(key));
-            var decrypted = m_encoding.GetString(Decrypt(Convert.FromBase64String(PlayerPrefs.GetString(GetCryptedKey(key))), vector));
+                var rawValue = PlayerPrefs.GetString(GetRawKey(key));
+                var decrypted = m_encoding.GetString(Decrypt(Convert.FromBase64String(PlayerPrefs.GetString(GetCryptedKey(key))), vector));
 
-            if(rawValue != decrypted) return defaultValue;
-            return rawValue;
+                if(rawValue != decrypted) return defaultValue;
+                return rawValue;
+            } catch(Exception e) when(e is FormatException || e is CryptographicException) {
+                return defaultValue;
+            }
         }
 
         public bool HasKey(string key) {

@@ -108,15 +108,16 @@ namespace DraneTro.Storage.Json {
         }
 
         /// <summary>
-        /// Replaces the in-memory data and writes it at once. Deleting first means a failed write
-        /// leaves no file at all.
+        /// Replaces the in-memory data and writes it at once. The data goes to a temporary file
+        /// that then replaces the old one, so a failed write leaves the old file and the data
+        /// still changed.
         /// </summary>
         public void SetData(JSONObject data) {
             m_data = data;
-            m_changed = false;
             var jsonString = m_data.Stringify();
-            if(File.Exists(m_path)) File.Delete(m_path);
-            File.WriteAllBytes(m_path, m_crypt.Encrypt(jsonString));
+            File.WriteAllBytes(m_path + ".tmp", m_crypt.Encrypt(jsonString));
+            File.Move(m_path + ".tmp", m_path, true);
+            m_changed = false;
         }
 
         private void SetChanged() {

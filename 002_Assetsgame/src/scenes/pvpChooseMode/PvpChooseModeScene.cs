@@ -152,10 +152,9 @@ namespace Assets.game.scenes.pvpChooseMode
             int collected;
             GetCollectionInfo(out collected);
 
-            // With exactly 20 sets royal race shows "coming soon" and does nothing on tap; every
-            // other count, including more than 20, shows the collection lock against a target of
-            // 20.
-            if (collected == 20)
+            // From 20 sets on royal race shows "coming soon" and does nothing on tap; fewer show
+            // the collection lock against a target of 20.
+            if (collected >= 20)
             {
                 return CreateComingSoonLockedItem(key);
             }

@@ -43,6 +43,7 @@ namespace Assets.game.scenes.pvpGame
         private List<TrapAnimated> _traps = new List<TrapAnimated>();
         
         private bool _running;
+        private Coroutine _loop;
         private float _hideStatusOnPlayAfter = 1;
         public bool IsTimeAfterEnd { get; private set; }
 
@@ -98,7 +99,7 @@ namespace Assets.game.scenes.pvpGame
 
             // The loop runs as a coroutine on the local player, so Player must be set in the room
             // data beforehand.
-            _pvpRoomData.Player.StartCoroutine(UpdatePvPGame());
+            _loop = _pvpRoomData.Player.StartCoroutine(UpdatePvPGame());
         }
 
         private IEnumerator UpdatePvPGame()
@@ -150,11 +151,14 @@ namespace Assets.game.scenes.pvpGame
 
 
         /// <summary>
-        /// Ends the main loop after its current step and stops coroutines on the barrier.
+        /// Ends the main loop, stopping its coroutine on the local player and its timer, and stops
+        /// coroutines on the barrier.
         /// </summary>
         public void Stop()
         {
             _running = false;
+            if (_pvpRoomData.Player) _pvpRoomData.Player.StopCoroutine(_loop);
+            _timer.Destroy();
             _pvpBlock?.StopAllCoroutines();
         }
         
