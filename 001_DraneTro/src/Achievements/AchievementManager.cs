@@ -22,8 +22,7 @@ namespace DraneTro.Achievements {
                 // attached to those objects.
                 m_achievements = new Achievement[settings.achievements.Length];
                 for(int i = 0; i < settings.achievements.Length; i++) {
-                    var achvSettings = settings.achievements[i];
-                    var achievement = new Achievement(achvSettings, storage);
+                    var achievement = new Achievement(settings.achievements[i], storage);
                     m_achievements[i] = achievement;
                     achievement.achievementChanged += CheckAchievement;
                 }
@@ -36,7 +35,7 @@ namespace DraneTro.Achievements {
 
         public Achievement GetAchievement(string achievementID) {
             // IDs match without regard to case. The first match wins when IDs repeat.
-            if(!TryGetPropertyIndex(achievementID, out int index)) {
+            if(!TryGetAchievementIndex(achievementID, out int index)) {
                 m_log.WarnFormat("Achievement {0} not exists", achievementID);
                 return null;
             }
@@ -135,9 +134,9 @@ namespace DraneTro.Achievements {
             }
         }
 
-        private bool TryGetPropertyIndex(string propertyID, out int index) {
+        private bool TryGetAchievementIndex(string achievementID, out int index) {
             for(int i = 0; i < m_achievements.Length; i++) {
-                if(m_achievements[i].settings.id.Equals(propertyID, StringComparison.OrdinalIgnoreCase)) {
+                if(m_achievements[i].settings.id.Equals(achievementID, StringComparison.OrdinalIgnoreCase)) {
                     index = i;
                     return true;
                 }

@@ -20,8 +20,7 @@ namespace DraneTro.Signals {
         }
 
         public void Emit(params object[] args) {
-            var slots = m_slots.ToArray();
-            foreach(var slot in slots) {
+            foreach(var slot in m_slots.ToArray()) {
                 if(slot.removed)
                     continue;
                 if(slot.once)

@@ -105,11 +105,11 @@ namespace DraneTro.Storage {
 
             // Builds lowercase hex, two digits per byte, so a 16-byte hash gives 32 characters and
             // the final pad does nothing.
-            string correct = "";
+            string hex = "";
             for(int i = 0; i < bytes.Length; i++) {
-                correct += Convert.ToString(bytes[i], 16).PadLeft(2, '0');
+                hex += Convert.ToString(bytes[i], 16).PadLeft(2, '0');
             }
-            return correct.PadLeft(32, '0');
+            return hex.PadLeft(32, '0');
         }
 
         private byte[] Encrypt(byte[] buffer, byte[] vector) {

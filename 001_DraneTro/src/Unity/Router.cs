@@ -70,8 +70,7 @@ namespace DraneTro.Unity
 			}
 
 			TScene scene = sceneFactory();
-			var data = new SceneData(sceneType, scene, overlay, cleanUp);
-			m_stack.Push(data);
+			m_stack.Push(new SceneData(sceneType, scene, overlay, cleanUp));
 			scene.ApplySceneEvent(SceneEvent.Focus);
 			OnCreated(scene);
 		}

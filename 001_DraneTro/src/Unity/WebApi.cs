@@ -24,8 +24,7 @@ namespace DraneTro.Unity
 					}
 					else
 					{
-						string result = request.downloadHandler.text;
-						c.Complete(result);
+						c.Complete(request.downloadHandler.text);
 					}
 					request.Dispose();
 				};

@@ -57,8 +57,7 @@ namespace DraneTro.Unity.Diagnostics {
             if(type != LogType.Log && stackTrace != null)
                 message += stackTrace.Split('\n')[0];
 
-            var content = new GUIContent(message);
-            m_items[index].message = content;
+            m_items[index].message = new GUIContent(message);
             m_items[index].logType = type;
             m_items[index].removeTime = Time.unscaledTime + GetMessageDisplayTime(type);
         }
