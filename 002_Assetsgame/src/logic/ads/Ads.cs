@@ -62,7 +62,7 @@ namespace Assets.game.logic.ads {
 			m_engine.RegisterVariable("sessions_count", () => m_stats.sessionsCount);
 			m_engine.RegisterVariable("sessions_length_minutes", () => (int) m_stats.totalSessionsTimeSpan.TotalMinutes);
 			m_engine.RegisterVariable("current_session_seconds", () => (int) m_stats.currentSessionTimeSpan.TotalSeconds);
-			m_engine.RegisterVariable("roulette_gold_fee", () => (int) m_account.spinGoldFee.value);
+			m_engine.RegisterVariable("roulette_gold_fee", () => m_account.spinGoldFee.value);
 			m_engine.RegisterVariable("bought_items", () => m_store.purchasesCount);
 
 			// Every key used by CheckActions or UseActions must be registered here, or those calls

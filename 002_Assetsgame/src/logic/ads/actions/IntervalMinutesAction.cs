@@ -30,8 +30,7 @@ namespace Assets.game.logic.ads.actions {
 		public bool IsTrue(string caller) {
 			// Comparing against the oldest slot allows countPerInterval uses within any
 			// value-minute window.
-			var span = DateTime.Now - GetMinDefeatAdsWatchTime();
-			var totalMinutes = span.TotalMinutes;
+			var totalMinutes = (DateTime.Now - GetMinDefeatAdsWatchTime()).TotalMinutes;
 			if(totalMinutes >= m_def.value) return true;
 			
 			m_log.DebugFormat("{0} locked by {1}: {2} < {3}", caller, m_def.name, Math.Round(totalMinutes, 2), m_def.value);
