@@ -28,14 +28,14 @@ namespace Assets.game.scenes.facebookPromo
 
         private FacebookPromoViewModel CreateFacebookPromo(BuildContext arg)
         {
-            return new FacebookPromoViewModel(GlobalKey.Of<FacebookPromoViewModel>(), Atom.Func(connectStateAtom), OnBack, OnConnect, OnShowAd);
+            return new FacebookPromoViewModel(GlobalKey.Of<FacebookPromoViewModel>(), Atom.Func(GetConnectState), OnBack, OnConnect, OnShowAd);
         }
 
         /// <summary>
         /// Once the ConnectFacebook tutorial step is completed the offer is hidden for good,
         /// whatever the connection state.
         /// </summary>
-        private FacebookPromoViewModel.ConnectState connectStateAtom()
+        private FacebookPromoViewModel.ConnectState GetConnectState()
         {
             if (_tutorial.Get(Defines.Tutorial.ConnectFacebook).completed)
             {

@@ -84,12 +84,10 @@ namespace Assets.game.scenes.helpers
                     return Localization.Localize("PRICE_ADS", "num", left);
 
                 case PriceType.Gold:
-                    var gold = priceDef.amount;
-                    return Localization.Localize("PRICE_GOLD", "num", gold);
+                    return Localization.Localize("PRICE_GOLD", "num", priceDef.amount);
 
                 case PriceType.Ticket:
-                    var ticket = priceDef.amount;
-                    return Localization.Localize("PRICE_TICKET", "num", ticket);
+                    return Localization.Localize("PRICE_TICKET", "num", priceDef.amount);
 
                 case PriceType.FacebookConnect:
                     return Localization.Localize("PRICE_FREE");

@@ -137,20 +137,17 @@ namespace Assets.game.scenes.main
             var level = Atom.Func(()=>nextLevelNum.value.ToString());
             // The label and the progress text such as "3/5" are shown only while the tutorial
             // chapter is unfinished.
-            var showBronnLabel = Atom.Func(()=>_tutorialChapterLogic.isCompleted == false);
+            var pvpLocked = Atom.Func(()=>_tutorialChapterLogic.isCompleted == false);
             var tutorialProgress = Atom.Func(() =>
             {
-                var completedCount = _tutorialChapterLogic.completedLevels;
-                var  totalLevels    = _tutorialChapterLogic.totalLevels;
-
-                return $"{completedCount}/{totalLevels}";
+                return $"{_tutorialChapterLogic.completedLevels}/{_tutorialChapterLogic.totalLevels}";
             });
 
             return new MainMenuModel(
                 playSinglePlayerAction,
                 playMultiPlayerAction,
                 tutorialProgress,
-                showBronnLabel,
+                pvpLocked,
                 level
             );
         }

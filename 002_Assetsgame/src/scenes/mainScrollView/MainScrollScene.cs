@@ -244,8 +244,7 @@ namespace Assets.game.scenes.mainScrollView
         {
             if (m_menuController != null)
             {
-                CharacterProfile newProfile = new CharacterProfile(m_account.activeCharacter.value, m_account.activeKnife.value, m_account.activeBox.value);
-                m_menuController.SetCharacterProfile(newProfile);
+                m_menuController.SetCharacterProfile(new CharacterProfile(m_account.activeCharacter.value, m_account.activeKnife.value, m_account.activeBox.value));
             }
         }
 

@@ -24,9 +24,7 @@ namespace Assets.game.scenes.pvpGame
                 return result;
             }
             StartPoint point = FindObjectOfType<StartPoint>();
-            PvpBlock pvpBlock = Resources.Load<PvpBlock>("PvpBlock");
-            result = Instantiate(pvpBlock, point.transform.position, Quaternion.identity);
-            return result;
+            return Instantiate(Resources.Load<PvpBlock>("PvpBlock"), point.transform.position, Quaternion.identity);
         }
         
         

@@ -5,9 +5,9 @@ using Assets.game.logic.account;
 using Assets.game.logic.analytics;
 using Assets.game.model.levels;
 using Assets.game.model.shared.award;
+using Assets.game.scenes.game;
 using Assets.game.views.game;
 using Assets.game.views.pvpGame;
-using CodeStage.AntiCheat.ObscuredTypes;
 using DraneTro.Async;
 using DraneTro.Unity;
 using DraneTro.Localization;
@@ -43,10 +43,10 @@ namespace Assets.game.scenes.pvpGame
         {
             // The control mode is persisted in PlayerPrefs under "game_control_type" and defaults
             // to the joystick.
-            get => (GameControlMode) PlayerPrefs.GetInt("game_control_type", (int) GameControlMode.Joystick);
+            get => (GameControlMode) PlayerPrefs.GetInt(GameScene.PREFS_CONTROL_MODE_KEY, (int) GameControlMode.Joystick);
             set
             {
-                PlayerPrefs.SetInt("game_control_type", (int) value);
+                PlayerPrefs.SetInt(GameScene.PREFS_CONTROL_MODE_KEY, (int) value);
                 UpdateControlMode();
             }
         }
@@ -127,8 +127,7 @@ namespace Assets.game.scenes.pvpGame
             _stateMachine.Start();
 
             // Analytics receives the number of races started so far as read from the account.
-            ObscuredInt levelVisits = _account.pvpLevelsStarted.value;
-            _analytics.PvpLevelStart(currentLevelName, levelVisits);
+            _analytics.PvpLevelStart(currentLevelName, _account.pvpLevelsStarted.value);
         }
 
         void Initialize()
@@ -241,8 +240,7 @@ namespace Assets.game.scenes.pvpGame
             
             router.OpenPvpGameResult(resultBundle);
 
-            ObscuredInt levelVisits = _account.pvpLevelsStarted.value;
-            _analytics.PvpLevelCompleted(currentLevelName, levelVisits);
+            _analytics.PvpLevelCompleted(currentLevelName, _account.pvpLevelsStarted.value);
         }
     }
 }

@@ -196,8 +196,7 @@ namespace Assets.game.scenes.pvpGame
         /// </summary>
         private void Send(byte value)
         {
-            byte[] data = new[] {value};
-            PhotonNetwork.RaiseEvent((byte)0, data, RaiseEventOptions.Default,
+            PhotonNetwork.RaiseEvent(0, new[] {value}, RaiseEventOptions.Default,
                 SendOptions.SendReliable);
         }
         
@@ -284,8 +283,7 @@ namespace Assets.game.scenes.pvpGame
             var finish = _pvpRoomData.EndPoint.transform.position;
             var currentPos = player == null ? 0 : player.transform.position.x;
                 
-            var progress = Mathf.InverseLerp(start.x, finish.x, currentPos);
-            return progress;
+            return Mathf.InverseLerp(start.x, finish.x, currentPos);
         }
 
         /// <summary>
@@ -298,8 +296,6 @@ namespace Assets.game.scenes.pvpGame
             {
                 return false;
             }
-
-            var endPoint = _pvpRoomData.EndPoint;
 
             var viewId = _pvpRoomData.Player.PhotonView.ViewID;
 
@@ -342,7 +338,6 @@ namespace Assets.game.scenes.pvpGame
             
             Unlisten();
             
-            FinishPoint endPoint = _pvpRoomData.EndPoint;
             var view = _pvpRoomData.Player.PhotonView.ViewID;
             
             // Place is the 1-based index on the finished list; a player not on it gets -1 + 1 = 0.

@@ -138,7 +138,7 @@ namespace Assets.game.scenes.store
             /// <inheritdoc/>
             public string Resolve(IHasKey model)
             {
-                var purchaseModel = ((IStorePurchaseModel)model);
+                var purchaseModel = (IStorePurchaseModel)model;
                 // The index passed to the constructor picks the prefab: 1 gives B, 2 gives C, 3
                 // gives D, and 0, negative or anything above 3 falls back to A.
                 switch (purchaseModel.type)
