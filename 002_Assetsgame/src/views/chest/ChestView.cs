@@ -37,7 +37,7 @@ namespace Assets.game.views.chest
 		protected override void Render()
 		{
 			base.Render();
-			((UIView<ICollectionViewModel>) m_items).model = model.items;
+			m_items.model = model.items;
 		}
 	}	
 	

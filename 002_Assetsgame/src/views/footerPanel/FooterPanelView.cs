@@ -86,8 +86,7 @@ namespace Assets.game.views.footerPanel
         {
             yield return new WaitForEndOfFrame();
             RectTransform rect = m_playButton.GetComponent<RectTransform>();
-            Vector2 newSize = new Vector2(rect.rect.width, rect.rect.height);
-            Toggle.sizeDelta = newSize;
+            Toggle.sizeDelta = new Vector2(rect.rect.width, rect.rect.height);
         }
         
         

@@ -42,26 +42,26 @@ namespace Assets.game.views.mainMenu
             pvpLockText.text = model.pvpLockText.value;
             pveCounterText.text = model.pveCounterText.value;
 			// Labels are rewritten on every render, so scene text is replaced each time.
-			bool isisChinese = UE.ASDK.instance.isIt("isChinese");
+			bool isChinese = UE.ASDK.instance.isIt("isChinese");
 			if(m_playButton!=null){
 				// Looks up a fixed child path under the play button; the name must match the
 				// scene.
 				GameObject go = m_playButton.transform.FindChild("Image/WorldNum").gameObject;
 				if(go !=null)
-					if(isisChinese)
+					if(isChinese)
 						go.gameObject.GetComponent<TextMeshProUGUI>().text = "关卡";
 					else
 						go.gameObject.GetComponent<TextMeshProUGUI>().text = "Level";
 			}
 			// Find only returns active objects; inactive labels are skipped.
 			GameObject Text_Bonus = GameObject.Find("Text_Bonus");
-			if(isisChinese && Text_Bonus!=null)
+			if(isChinese && Text_Bonus!=null)
 				Text_Bonus.gameObject.GetComponent<TextMeshProUGUI>().text = "福利";
 			
 			GameObject text_Free = GameObject.Find("Text_Free");
 			if(text_Free != null)
 			{
-                if (isisChinese)
+                if (isChinese)
                     text_Free.gameObject.GetComponent<TextMeshProUGUI>().text = "免费";
 
                 // When ads are off, every child whose parent is named "FacebookButton" is hidden.
@@ -85,19 +85,19 @@ namespace Assets.game.views.mainMenu
 	        // three must be active in the scene.
 	        if (!UE.ASDK.instance.check_isShowMoreGames())
 		        return;
-	        GameObject tbb = GameObject.Find ("FacebookButton");
-	        if (tbb != null) {		
+	        GameObject facebookButton = GameObject.Find ("FacebookButton");
+	        if (facebookButton != null) {		
 		        GameObject go = GameObject.Find ("Decor");
 		        GameObject txt_bonus = GameObject.Find ("Text_Bonus");
 		        //rootpanel
-		        GameObject bootFuliObj = UnityEngine.Object.Instantiate (go, tbb.transform.parent);
+		        GameObject bootFuliObj = UnityEngine.Object.Instantiate (go, facebookButton.transform.parent);
 		        //panel
 		        GameObject txtObj = UnityEngine.Object.Instantiate (txt_bonus, bootFuliObj.transform);
 		        var scale = bootFuliObj.transform.localScale;
 		        // A negative x scale mirrors the clone horizontally.
 		        scale.x *= -1;
 		        bootFuliObj.transform.localScale = scale;
-		        bootFuliObj.transform.localPosition = tbb.transform.localPosition;
+		        bootFuliObj.transform.localPosition = facebookButton.transform.localPosition;
 		        // The offset is in parent local units, measured from the source button's position.
 		        bootFuliObj.transform.localPosition += new Vector3 (25, -300, 0);
 		        txtObj.transform.localPosition += new Vector3 (-10, -80, 0);

@@ -52,8 +52,8 @@ namespace Assets.game.views.preloader
             });
 	        // Hides the object named "Version Text" on wake, even though its text is still set
 	        // later.
-	        var letterP = GameObject.Find ("Version Text");
-	        if(letterP!=null)letterP.SetActive(false);
+	        var versionText = GameObject.Find ("Version Text");
+	        if(versionText!=null)versionText.SetActive(false);
         }
 	    
 
