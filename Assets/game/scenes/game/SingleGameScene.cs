@@ -313,9 +313,9 @@ namespace Assets.game.scenes.game
 		/// </summary>
 		private IGameChestViewModel CreateChest()
 		{
-			// In no-ad mode the chest opens through UnlockChest2, which grants the same award
+			// In no-ad mode the chest opens through UnlockChestWithoutAd, which grants the same award
 			// without showing a rewarded ad.
-			if (UE.ASDK.instance.check_isNoAd()) return new GameChestViewModel(m_chestTitle, UnlockChest2);
+			if (UE.ASDK.instance.check_isNoAd()) return new GameChestViewModel(m_chestTitle, UnlockChestWithoutAd);
 			return new GameChestViewModel(m_chestTitle, UnlockChest);
 		}
 		/// <summary>
@@ -660,7 +660,7 @@ namespace Assets.game.scenes.game
 			}
 		}
 
-        private void UnlockChest2()
+        private void UnlockChestWithoutAd()
         {
             UpdateTimer(ref m_chestHideTimer, null);
 
